@@ -280,8 +280,8 @@ namespace I0R700Link
 
             comboBoxSelData.SelectedIndex = 0;
             setTexts();
-            JpnToolStripMenuItem.Checked = SettingData.Instance.Language == (int)SettingData.LanguageType.Japanese;
-            USToolStripMenuItem.Checked = !(SettingData.Instance.Language == (int)SettingData.LanguageType.Japanese);
+            JpnToolStripMenuItem.Checked = SettingData.Instance.Language == LANGUAGE.JAPANESE;
+            USToolStripMenuItem.Checked = !(SettingData.Instance.Language == LANGUAGE.JAPANESE);
             
             // The chart stays disabled until there is data to plot.
             chart1.Enabled = false;

@@ -7,7 +7,6 @@ using System.Resources;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
-using Calibration;
 
 
 namespace I0R700Link

@@ -555,12 +555,12 @@ namespace I0R700Link
                     // offers line voltages and the 10000 V type offers per-phase resistances.
                     switch (sessionArray[index].measUnit) //$V2.6.1 type 1と2分けて設定
                     {
-                        case MainForm.E_MEAS_UNIT.TYPE_UNIT_2500V:
+                        case MEAS_MODE_UNIT.VOLT:
                             comboBoxSelData.Items.Add("VrS /V");
                             comboBoxSelData.Items.Add("VsT /V");
                             comboBoxSelData.Items.Add("VtR /V");
                             break;
-                        case MainForm.E_MEAS_UNIT.TYPE_UNIT_10000V:
+                        case MEAS_MODE_UNIT.OHM:
                             comboBoxSelData.Items.Add("Ru/MOhm");
                             comboBoxSelData.Items.Add("Rv/MOhm");
                             comboBoxSelData.Items.Add("Rw/MOhm");

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using I0R700Link.Properties;
 using System.Linq;
 using System.Drawing;
 using System.IO.Ports;

@@ -38,11 +38,11 @@ namespace I0R700Link
         {
             switch (SettingData.Instance.Language)
             {
-                case (int)SettingData.LANG_ID.JPN:
+                case LANGUAGE.JAPANESE:
                     System.Reflection.Assembly asmJP = System.Reflection.Assembly.GetExecutingAssembly();
                     resMgr = new System.Resources.ResourceManager(asmJP.GetName().Name + ".Resource.jp", asmJP);
                     break;
-                case (int)SettingData.LANG_ID.USA:
+                case LANGUAGE.ENGLISH:
                     System.Reflection.Assembly asmUS = System.Reflection.Assembly.GetExecutingAssembly();
                     resMgr = new System.Resources.ResourceManager(asmUS.GetName().Name + ".Resource.us", asmUS);
                     break;
@@ -60,10 +60,10 @@ namespace I0R700Link
         {
             switch (language)
             {
-                case (int)SettingData.LANG_ID.JPN:
+                case LANGUAGE.JAPANESE:
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("ja-JP");
                     break;
-                case (int)SettingData.LANG_ID.USA:
+                case LANGUAGE.ENGLISH:
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
                     break;
             }

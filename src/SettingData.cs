@@ -28,7 +28,7 @@ namespace I0R700Link
         [NonSerialized]
         private static SettingData _instance;
         /// <summary>
-        /// Holds a SettingData.LANG_ID value cast to int. ResourceMng maps any other value to
+        /// Holds a LANGUAGE value. ResourceMng maps any other value to
         /// English.
         /// </summary>
         public int Language
@@ -270,7 +270,7 @@ namespace I0R700Link
         /// </summary>
         public void setDefault()
         {
-            Language = (int)LANG_ID.JPN;
+            Language = LANGUAGE.JAPANESE;
             ManagementNum = "";
             Department = "";
             ChargeName = "";
