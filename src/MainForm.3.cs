@@ -370,7 +370,7 @@ namespace I0R700Link
                                 chart1.Series[0].Points[preDataRowIndex].MarkerColor = Color.Purple;
                                 chart1.Series[0].Points[preDataRowIndex].Label =
                                      dataGridDataList.Rows[preDataRowIndex].Cells[1].Value + "\n" +
-                                     Math.Round(codeIor, 2);
+                                     Math.Round(sessionArray[id].minVal, 2);
                             }
                             if (preDataRowIndex == sessionArray[id].maxRow && !sessionArray[id].isThereOL)
                             {
@@ -380,7 +380,7 @@ namespace I0R700Link
                                 chart1.Series[0].Points[preDataRowIndex].MarkerColor = Color.Orange;
                                 chart1.Series[0].Points[preDataRowIndex].Label =
                                      dataGridDataList.Rows[preDataRowIndex].Cells[1].Value + "\n" +
-                                     Math.Round(codeIor, 2);
+                                     Math.Round(sessionArray[id].maxVal, 2);
                             }
                         }
                     }

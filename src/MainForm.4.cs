@@ -548,25 +548,26 @@ namespace I0R700Link
                             sessionArray[i].validDataCount = ValidDataRow;
 
                             dataGridSession.Rows.AddRange(new DataGridViewRow());
-                            dataGridSession.Rows[i].Cells[2].Value = sessionArray[i].maxTime;
-                            dataGridSession.Rows[i].Cells[3].Value = sessionArray[i].Ior;
-                            dataGridSession.Rows[i].Cells[4].Value = sessionArray[i].Io;
-                            dataGridSession.Rows[i].Cells[5].Value = sessionArray[i].Va;
-                            dataGridSession.Rows[i].Cells[6].Value = sessionArray[i].R;
-                            dataGridSession.Rows[i].Cells[7].Value = sessionArray[i].freq;
-                            dataGridSession.Rows[i].Cells[8].Value = sessionArray[i].lineCount;
+                            int sessionRow = dataGridSession.Rows.Count - 1;
+                            dataGridSession.Rows[sessionRow].Cells[2].Value = sessionArray[i].maxTime;
+                            dataGridSession.Rows[sessionRow].Cells[3].Value = sessionArray[i].Ior;
+                            dataGridSession.Rows[sessionRow].Cells[4].Value = sessionArray[i].Io;
+                            dataGridSession.Rows[sessionRow].Cells[5].Value = sessionArray[i].Va;
+                            dataGridSession.Rows[sessionRow].Cells[6].Value = sessionArray[i].R;
+                            dataGridSession.Rows[sessionRow].Cells[7].Value = sessionArray[i].freq;
+                            dataGridSession.Rows[sessionRow].Cells[8].Value = sessionArray[i].lineCount;
                             string unitWork = Path.GetFileName(path);
                             unitWork = Path.GetFileNameWithoutExtension(unitWork);  //拡張子「.csv」を削除
 
                             sessionArray[i].unitName = unitWork;
-                            dataGridSession.Rows[i].Cells[1].Value = unitWork;
+                            dataGridSession.Rows[sessionRow].Cells[1].Value = unitWork;
                             if (sessionArray[i].sessionNum == 0)
                             {
-                                dataGridSession.Rows[i].Cells[0].Value = null;
+                                dataGridSession.Rows[sessionRow].Cells[0].Value = null;
                             }
                             else
                             {
-                                dataGridSession.Rows[i].Cells[0].Value = sessionArray[i].sessionNum.ToString("000");
+                                dataGridSession.Rows[sessionRow].Cells[0].Value = sessionArray[i].sessionNum.ToString("000");
                             }
 
                             if (ValidDataRow != 0)  //2012.11.29
@@ -935,7 +936,7 @@ namespace I0R700Link
                                 string text2 = sr2.ReadLine();
                                 if ((text2 == null) || (text2 == "\r\n")) { break; }
 
-                                string outFilePathName = csvPath + "\\" + outFileName;
+                                string outFilePathName = csvPath + "\\" + Path.GetFileNameWithoutExtension(outFileName) + "_" + SessionNums[j].num.ToString("000") + ".csv";
 
                                 outFiles.Add(outFilePathName);
                                 FileStream sw = File.Create(outFilePathName);

@@ -37,7 +37,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Chart()
         {
             ChartAreas = new ChartAreaCollection(this);
-            Series = new SeriesCollection();
+            Series = new SeriesCollection(this);
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
                      ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
         }
@@ -255,9 +255,35 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
     }
 
-    public class SeriesCollection : Collection<Series> { }
+    // The chart repaints when its series, their points or the points' markers change.
+    public class SeriesCollection : Collection<Series>
+    {
+        readonly Chart chart;
+        internal SeriesCollection(Chart chart) { this.chart = chart; }
+        protected override void InsertItem(int index, Series item)
+        {
+            item.Chart = chart;
+            base.InsertItem(index, item);
+            chart.Invalidate();
+        }
+    }
 
-    public class DataPointCollection : Collection<DataPoint> { }
+    public class DataPointCollection : Collection<DataPoint>
+    {
+        readonly Series series;
+        internal DataPointCollection(Series series) { this.series = series; }
+        protected override void InsertItem(int index, DataPoint item)
+        {
+            item.Owner = series;
+            base.InsertItem(index, item);
+            series.Repaint();
+        }
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            series.Repaint();
+        }
+    }
 
     public class ChartArea
     {
@@ -394,18 +420,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Series
     {
+        bool enabled = true;
+
         public Series()
         {
-            Enabled = true;
             IsVisibleInLegend = true;
-            Points = new DataPointCollection();
+            Points = new DataPointCollection(this);
+        }
+        internal Chart Chart { get; set; }
+        internal void Repaint()
+        {
+            if (Chart != null) Chart.Invalidate();
         }
         public string Name { get; set; }
         public string ChartArea { get; set; }
         public SeriesChartType ChartType { get; set; }
         public Color Color { get; set; }
         public AxisType YAxisType { get; set; }
-        public bool Enabled { get; set; }
+        public bool Enabled { get { return enabled; } set { enabled = value; Repaint(); } }
         public bool IsVisibleInLegend { get; set; }
         public DataPointCollection Points { get; private set; }
     }
@@ -421,11 +453,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
             MarkerSize = 5;
         }
 
-        public bool IsEmpty { get; set; }
-        public MarkerStyle MarkerStyle { get; set; }
-        public int MarkerSize { get; set; }
-        public Color MarkerColor { get; set; }
-        public string Label { get; set; }
+        bool isEmpty;
+        MarkerStyle markerStyle;
+        int markerSize;
+        Color markerColor;
+        string label;
+
+        // The series it was last added to; a point shared by several series is in one chart.
+        internal Series Owner { get; set; }
+        void Changed()
+        {
+            if (Owner != null) Owner.Repaint();
+        }
+
+        public bool IsEmpty { get { return isEmpty; } set { isEmpty = value; Changed(); } }
+        public MarkerStyle MarkerStyle { get { return markerStyle; } set { markerStyle = value; Changed(); } }
+        public int MarkerSize { get { return markerSize; } set { markerSize = value; Changed(); } }
+        public Color MarkerColor { get { return markerColor; } set { markerColor = value; Changed(); } }
+        public string Label { get { return label; } set { label = value; Changed(); } }
         public string AxisLabel { get; set; }
         public double[] YValues { get; private set; }
 
