@@ -6,7 +6,7 @@
 // Excel runs. Workbook.SaveAs writes nothing (no file is made). Members whose result the program
 // both casts and uses directly return dynamic, as the interop's object results do. Enum values are
 // Excel's documented constants. These are plain managed objects, not COM objects, so
-// Marshal.ReleaseComObject rejects them (see /work/shared/PLATFORM.md).
+// Marshal.ReleaseComObject rejects them under Mono (the host's limit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
