@@ -99,6 +99,16 @@ namespace I0R700Link
             lastCellAddress = CurrentCellAddress;
             base.OnSelectionChanged(e);
         }
+
+        // The current cell goes away when the rows are cleared or it is set to null: forget it.
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            if (CurrentCell == null)
+            {
+                lastCellAddress = new Point(-1, -1);
+            }
+            base.OnCurrentCellChanged(e);
+        }
     }
 
     /// <summary>

@@ -128,6 +128,20 @@ namespace I0R700Link.Tests
         }
 
         [Fact]
+        public void OpenAgain_AfterClearing_FillsFirstSessionsSettingsPanel_AndShowsMaxMin()
+        {
+            Start();
+            Open(A, B);
+            Assert.True((bool)R.Call(Main, "deleteData"));
+            Assert.Equal(new[] { R.Str("CurrentDataIsClear") }, Dlg.Texts);
+            Assert.False(C<Control>("labelMax").Visible);
+            Open(B);
+            Assert.Equal(new[] { "002", "10 " + R.Str("Second"), "1P-I0R" }, new[] { "labelSelNum", "labelInterval", "labelMeasMode" }.Select(Text));
+            Assert.True(C<Control>("labelMax").Visible && C<Control>("labelMin").Visible);
+            Assert.Equal("0.600 :2024/06/02 10:30:10", Text("labelMaxValue"));
+        }
+
+        [Fact]
         public void SortSessionsDescending_EachRowKeepsItsSession()
         {
             Start();
