@@ -40,14 +40,16 @@ namespace I0R700Link
 
             // A 65-byte buffer: one leading byte followed by the 64-byte payload.
             IntPtr byInBytes = Marshal.AllocHGlobal(Data.HidRcvLength);
+            IntPtr allocatedBytes = byInBytes;
             // getDmmData writes into byInBytes through out, so the address read next comes from
-            // the native side.
+            // the native side; that buffer is the library's, and only the one allocated here is
+            // freed.
             int ret = getDmmData(Handle, (Data.HidRcvLength), out byInBytes);
 
             //マーシャリング（Data.HidRcvLengthサイズのmanaged配列（rawData）に受取データ変数（byInBytes）をコピーして受け取る）
             byte[] rawData = new byte[Data.HidRcvLength];
             Marshal.Copy(byInBytes, rawData, 0, Data.HidRcvLength);
-            Marshal.FreeHGlobal(byInBytes);
+            Marshal.FreeHGlobal(allocatedBytes);
 
 
             // A nonzero result from the native read is handed to the caller unchanged, e.g.

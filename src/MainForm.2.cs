@@ -442,6 +442,7 @@ namespace I0R700Link
         {
             // Only the first nine entries of the device array are examined, so the caller must
             // pass at least nine entries or the indexing throws.
+            bool bIsInUse = false;
             for (int i = 0; i < 9; i++)
             {
                 // A serial number of zero or below marks an empty slot and is skipped.
@@ -479,11 +480,16 @@ namespace I0R700Link
                         enableDevice(true);
                         return true;
                     }
+                    bIsInUse = true;
                 }
             }
-            // This point is reached only when no slot matched the rule above, so the current
-            // device record is cleared and the connection indicator and device menus are turned
-            // off.
+            // The device in use is still connected and no other one is: it stays in use.
+            if (bIsInUse)
+            {
+                return true;
+            }
+            // This point is reached only when no device is connected, so the current device
+            // record is cleared and the connection indicator and device menus are turned off.
             DeviceInfoMng.Instance.UiDevInfo.clear();
             enableDevice(false);
             return false;

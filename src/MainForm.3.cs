@@ -343,10 +343,9 @@ namespace I0R700Link
 
                         //平均化処理していたらその処理を抽出
                         //コード値はnullでない場合に処理
-                        if (dataGridDataList.Rows[rowIndex].Cells[2].Value != null &&
-                                        !isString && !isIoString)
+                        if (dataGridDataList.Rows[preDataRowIndex].Cells[2].Value is double)
                         {
-                            codeIor = (double)dataGridDataList.Rows[rowIndex].Cells[2].Value;
+                            codeIor = (double)dataGridDataList.Rows[preDataRowIndex].Cells[2].Value;
                             // avgLevel indexes avgCntTbl; divNo is the number of samples per
                             // averaged point. With divNo 4, rows 3, 7, 11 get the triangle, since
                             // (index + 1) % 4 == 0.

@@ -43,10 +43,11 @@ namespace I0R700Link
                 sessionArray[i].filePath = FileNames[i];
                 cnt[i] = 0;
                 bErr[i] = false;
+                Stream sr = null;
                 try
                 {
 
-                    Stream sr = new FileStream(str, FileMode.Open, FileAccess.Read);
+                    sr = new FileStream(str, FileMode.Open, FileAccess.Read);
                     if (sr != null)
                     {
                         var sr2 = new StreamReader(sr, Encoding.GetEncoding("Shift_JIS"));
@@ -140,7 +141,7 @@ namespace I0R700Link
                                     }
                                     var = sr2.ReadLine();
                                     string[] memo3 = var.Split(',');
-                                    if ((memo3.Length > 3) && (memo3[0].IndexOf("START:") == 0))
+                                    if ((memo3.Length > 6) && (memo3[0].IndexOf("START:") == 0))
                                     {
                                         sessionWork = memo3[3].Replace("Endless:", "");
                                         if (Int32.TryParse(sessionWork, out workInt))
@@ -272,6 +273,7 @@ namespace I0R700Link
 
                 catch (Exception ex)
                 {
+                    if (sr != null) sr.Close();
                     bErr[i] = true;
                     MessageBox.Show(ex.Message, "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     creatingDataGridView = false;
@@ -286,6 +288,9 @@ namespace I0R700Link
                     List<SESSION_FILE> listWork = new List<SESSION_FILE>(sessionArray);
                     listWork.RemoveAt(i);
                     sessionArray = listWork.ToArray();
+                    List<bool> errWork = new List<bool>(bErr);
+                    errWork.RemoveAt(i);
+                    bErr = errWork.ToArray();
                     i--;
                 }
             }
@@ -326,7 +331,7 @@ namespace I0R700Link
                             pForm = new ProgressForm(ResourceMng.Instance.resMgr.GetString("LoadingDataFromCSV"), this);
                             pForm.Show();
 
-
+                            fileStream.Close();
                             fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                             fileStream = new StreamReader(fs, Encoding.GetEncoding("Shift_JIS"));
 
@@ -384,7 +389,7 @@ namespace I0R700Link
                                 {
                                     if (bIsDirectSD != null)
                                     {
-                                        if (txts[1].IndexOf("MEMO:") == 0 && bIsDirectSD[i])
+                                        if (txts[1].IndexOf("MEMO:") == 0 && bIsDirectSD.Length > i && bIsDirectSD[i])
                                         {
                                             sessionArray[i].endTime = lastTime;
                                             break;
@@ -731,9 +736,9 @@ namespace I0R700Link
                 bool bResult = checkSdDataAndConvert(ref strFileNames, dlg.SafeFileNames, ref PathNames);
                 if (!bResult)
                 {
-                    for (int i = 0; i < strFileNames.Length && strFileNames[i] != null; i++)
+                    for (int i = 0; i < strFileNames.Length; i++)
                     {
-                        PathNames.Add(dlg.FileNames[i]);
+                        if (strFileNames[i] != null) PathNames.Add(dlg.FileNames[i]);
                     }
                 }
                 if (PathNames.Count > 0)
@@ -758,11 +763,12 @@ namespace I0R700Link
             string[] MemoWork = new string[FileNames.Length];
             for (int i = 0; i < PathNames.Length; i++)
             {
+                Stream sr = null;
                 try
                 {
                     string str = PathNames[i];
 
-                    Stream sr = new FileStream(str, FileMode.Open, FileAccess.Read);
+                    sr = new FileStream(str, FileMode.Open, FileAccess.Read);
                     if (sr != null)
                     {
                         StreamReader sr2 = new StreamReader(sr, Encoding.GetEncoding("Shift_JIS"));
@@ -784,9 +790,11 @@ namespace I0R700Link
 
                 catch (Exception ex)
                 {
+                    if (sr != null) sr.Close();
                     MessageBox.Show(ex.Message, "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     creatingDataGridView = false;
                     PathNames[i] = null;
+                    FileNames[i] = null;
                     continue;
                 }
             }
@@ -797,11 +805,14 @@ namespace I0R700Link
                 System.IO.Directory.CreateDirectory(csvPath);
 
                 StringComparer cmp = StringComparer.OrdinalIgnoreCase;
-                Array.Sort(PathNames, cmp);
-                Array.Sort(FileNames, cmp);
+                // The names and the per-file flags follow their paths.
+                Array.Sort((string[])PathNames.Clone(), bIsDirectSD, cmp);
+                Array.Sort(PathNames, FileNames, cmp);
 
                 for (int i = 0; i < PathNames.Length; i++)
                 {
+                    Stream sr = null;
+                    StreamWriter sw2 = null;
                     try
                     {
 
@@ -812,7 +823,7 @@ namespace I0R700Link
                             continue;
                         }
 
-                        Stream sr = new FileStream(str, FileMode.Open, FileAccess.Read);
+                        sr = new FileStream(str, FileMode.Open, FileAccess.Read);
                         if (sr != null)
                         {
                             StreamReader sr2 = new StreamReader(sr, Encoding.GetEncoding("Shift_JIS"));
@@ -917,10 +928,16 @@ namespace I0R700Link
                             }
                             sr2.Close();
                             sr.Close();
+                            // A file with no SD-card session is loaded as it stands.
+                            if (SessionNums.Count == 0)
+                            {
+                                outFiles.Add(str);
+                            }
 
                             for (int j = 0; j < SessionNums.Count; j++)
                             {
-
+                                // The previous session's reader is closed before the file is opened again.
+                                sr2.Close();
                                 sr = new FileStream(str, FileMode.Open, FileAccess.Read);
                                 sr2 = new StreamReader(sr, Encoding.GetEncoding("Shift_JIS"));
 
@@ -942,7 +959,7 @@ namespace I0R700Link
                                 FileStream sw = File.Create(outFilePathName);
                                 sw.Close();
 
-                                StreamWriter sw2 = new StreamWriter(outFilePathName, true, Encoding.GetEncoding("us-ascii"));
+                                sw2 = new StreamWriter(outFilePathName, true, Encoding.GetEncoding("Shift_JIS"));
 
 
                                 sw2.WriteLine("Date," + text1);
@@ -973,7 +990,7 @@ namespace I0R700Link
                                 {
                                     throw new ArgumentOutOfRangeException(ResourceMng.Instance.resMgr.GetString("IntervalIsZero"));
                                 }
-                                DateTime sTime = DateTime.ParseExact(origTime, "yyyy/MM/dd HH:mm:ss", null);
+                                DateTime sTime = DateTime.ParseExact(origTime, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                                 while (true)
                                 {
                                     text2 = sr2.ReadLine();
@@ -1015,6 +1032,8 @@ namespace I0R700Link
 
                     catch (Exception ex)
                     {
+                        if (sw2 != null) sw2.Close();
+                        if (sr != null) sr.Close();
                         MessageBox.Show(ex.Message, "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         creatingDataGridView = false;
                         continue;

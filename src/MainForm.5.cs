@@ -37,9 +37,11 @@ namespace I0R700Link
             chart1.ChartAreas[0].AxisY2.LabelStyle.ForeColor = Color.DarkGreen;
 
             // If no session row is selected, the method returns with the grid and chart already
-            // cleared and creatingDataGridView still set.
+            // cleared, the chart shown again and creatingDataGridView cleared.
             if (dataGridSession.CurrentRow == null)
             {
+                creatingDataGridView = false;
+                chart1.Visible = true;
                 return false;
             }
             // selece row index
@@ -100,8 +102,9 @@ namespace I0R700Link
             }
 
             // Any exception during reading or filling, including a short row or an index past
-            // lineCount, is caught below. That path closes the progress form, shows the message
-            // and restores drawing.
+            // lineCount, is caught below. That path closes the file and the progress form, shows
+            // the message and restores drawing.
+            Stream rFile = null;
             try
             {
                 int rowIndex = 0;
@@ -116,7 +119,7 @@ namespace I0R700Link
                 {
 
                     // open file
-                    Stream rFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                    rFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
                     // Session files are read as Shift_JIS so that non-ASCII header text and labels
                     // decode the way the meter wrote them.
@@ -210,16 +213,16 @@ namespace I0R700Link
                                     }
                                     chart1.Series[0].Points.Add(wkPoint);
 
-                                    // In series 1 and 2, an OL value reuses wkPoint, which is the
-                                    // same DataPoint object already added to series 0. Marking it
-                                    // empty therefore also hides the main-series point for this
-                                    // row.
+                                    // In series 1 and 2, an OL value gets an empty point of its
+                                    // own, so the main-series point for this row stays shown.
                                     if (!isOL)
                                     {
                                         if (bIsOl2)
                                         {
-                                            wkPoint.IsEmpty = true;
-                                            chart1.Series[1].Points.Add(wkPoint);
+                                            DataPoint wkPoint1 = new DataPoint();
+                                            wkPoint1.SetValueXY(subStr, value2);
+                                            wkPoint1.IsEmpty = true;
+                                            chart1.Series[1].Points.Add(wkPoint1);
                                         }
                                         else if (double.TryParse(str2, out value2))
                                         {
@@ -230,8 +233,10 @@ namespace I0R700Link
 
                                         if (bIsOl3)                                                       //$V2.8.0 Start 3D-I0R対応 ⇒ 
                                         {
-                                            wkPoint.IsEmpty = true;
-                                            chart1.Series[2].Points.Add(wkPoint);
+                                            DataPoint wkPoint2 = new DataPoint();
+                                            wkPoint2.SetValueXY(subStr, value3);
+                                            wkPoint2.IsEmpty = true;
+                                            chart1.Series[2].Points.Add(wkPoint2);
                                             // In SUB_DATA, -2 means the meter showed OL and -1
                                             // means the field was absent or not numeric. Any real
                                             // reading is stored as is, so the combo checks below
@@ -418,10 +423,14 @@ namespace I0R700Link
                                         dataGridDataList.Rows[rowIndex].Cells[0].Style.ForeColor = Color.Red;
                                         dataGridDataList.Rows[rowIndex].Cells[1].Style.ForeColor = Color.Red;
                                         // This indexes series 0 by rowIndex, so it assumes that
-                                        // every earlier grid row also added a chart point.
-                                        chart1.Series[0].Points[rowIndex].MarkerStyle = MarkerStyle.Triangle;
-                                        chart1.Series[0].Points[rowIndex].MarkerSize = 5;
-                                        chart1.Series[0].Points[rowIndex].MarkerColor = Color.Red;
+                                        // every earlier grid row also added a chart point; where
+                                        // the chart has no such point, only the grid is marked.
+                                        if (rowIndex < chart1.Series[0].Points.Count)
+                                        {
+                                            chart1.Series[0].Points[rowIndex].MarkerStyle = MarkerStyle.Triangle;
+                                            chart1.Series[0].Points[rowIndex].MarkerSize = 5;
+                                            chart1.Series[0].Points[rowIndex].MarkerColor = Color.Red;
+                                        }
                                     }
                                 }
 
@@ -648,7 +657,7 @@ namespace I0R700Link
                 {
                     // Memo files have no header, and every line whose first field parses as a
                     // number becomes one grid row. No chart points are added.
-                    Stream rFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                    rFile = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
                     StreamReader reader = new StreamReader(rFile, Encoding.GetEncoding("Shift_JIS"));
                     pForm = new ProgressForm(ResourceMng.Instance.resMgr.GetString("LoadingDataFromCSV"), this);
@@ -725,6 +734,7 @@ namespace I0R700Link
             }
             catch (Exception ex)
             {
+                if (rFile != null) rFile.Close();
                 if (pForm != null)
                 {
                     pForm.Close();
@@ -775,7 +785,9 @@ namespace I0R700Link
                 var form = new Form();                  //$.T. プログレスフォームのため、TopMostにしていてメッセージが重なって表示されてしまい、okを押しても、返答がなかったのを修正
                 form.TopMost = true;
 
-                if (MessageBox.Show(form, ResourceMng.Instance.resMgr.GetString("CurrentDataIsClear"), ResourceMng.Instance.resMgr.GetString("Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
+                DialogResult answer = MessageBox.Show(form, ResourceMng.Instance.resMgr.GetString("CurrentDataIsClear"), ResourceMng.Instance.resMgr.GetString("Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                form.Dispose();
+                if (answer == DialogResult.OK)
                 {
 
                     dataGridSession.Rows.Clear();
@@ -863,7 +875,9 @@ namespace I0R700Link
             var form = new Form();
             form.TopMost = true;
 
-            if (MessageBox.Show(form, ResourceMng.Instance.resMgr.GetString("DoYouSetDataToDevice"), ResourceMng.Instance.resMgr.GetString("Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK) //$.T. V2.9.4 日時を設定しますか？に修正
+            DialogResult answer = MessageBox.Show(form, ResourceMng.Instance.resMgr.GetString("DoYouSetDataToDevice"), ResourceMng.Instance.resMgr.GetString("Confirm"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information); //$.T. V2.9.4 日時を設定しますか？に修正
+            form.Dispose();
+            if (answer == DialogResult.OK)
             {
                 sendDateInfo();
             }
@@ -877,13 +891,14 @@ namespace I0R700Link
             // 09.
             byte[] send = new byte[7];
             send[0] = 0x03;
-            int year = (DateTime.Now.Year - 2000);
+            DateTime now = DateTime.Now;
+            int year = (now.Year - 2000);
             send[1] = (byte)year;
-            send[2] = (byte)DateTime.Now.Month;
-            send[3] = (byte)DateTime.Now.Day;
-            send[4] = (byte)DateTime.Now.Hour;
-            send[5] = (byte)DateTime.Now.Minute;
-            send[6] = (byte)DateTime.Now.Second;
+            send[2] = (byte)now.Month;
+            send[3] = (byte)now.Day;
+            send[4] = (byte)now.Hour;
+            send[5] = (byte)now.Minute;
+            send[6] = (byte)now.Second;
             // No packet is sent when the clock reads 13:10:18 or 13:10:53 (seconds 0x12 or 0x35).
             // The wait counter and state are then left unchanged.
             if (send[4] == 13 && send[5] == 10)
@@ -894,8 +909,6 @@ namespace I0R700Link
                 }
             }
 
-            // Each component is read from DateTime.Now separately, so a second rollover between
-            // reads can mix two moments.
             sendHidData(send, DeviceInfoMng.Instance.UiDevInfo.handle); //$.3 V2.4.1 runJobID 対応
             rcvWaitCounter = 0;
             // State 6 and a zeroed wait counter are set only after the packet has been handed to

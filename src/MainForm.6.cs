@@ -589,8 +589,8 @@ namespace I0R700Link
                 return 3;
             }
 
-            DateTime dt1 = DateTime.ParseExact("2000/01/01 00:00:00", dateFormat, null);
-            dt1 = DateTime.ParseExact(startInfoStr, dateFormat, null);
+            DateTime dt1 = DateTime.ParseExact("2000/01/01 00:00:00", dateFormat, System.Globalization.CultureInfo.InvariantCulture);
+            dt1 = DateTime.ParseExact(startInfoStr, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
             updateDate = dt1;
 
             startInfoStr = startInfoStr.Replace('/', '-');

@@ -250,11 +250,11 @@ namespace I0R700Link
                         sessionArray[currentIdx].max3Val = selValue;
                     }
 
-                    if (sessionArray[currentIdx].min3Val == -1 && selValue != -1)
+                    if ((sessionArray[currentIdx].min3Val == -1 || sessionArray[currentIdx].min3Val == -2) && selValue != -1 && selValue != -2)
                     {
                         sessionArray[currentIdx].min3Val = selValue;
                     }
-                    else if (sessionArray[currentIdx].min3Val > selValue && selValue != -1)
+                    else if (sessionArray[currentIdx].min3Val > selValue && selValue != -1 && selValue != -2)
                     {
                         sessionArray[currentIdx].min3Val = selValue;
                     }

@@ -314,7 +314,7 @@ namespace I0R700Link
                         // since the copied value alone is only a serial number.
                         reportSheet.Range["B37"].NumberFormatLocal = "yyyy/mm/dd HH:mm:ss";
                         reportSheet.Range["B38"].NumberFormatLocal = "yyyy/mm/dd HH:mm:ss";
-                        reportSheet.Range["E38"].Value2 = dataSheet.Range["E" + maxRow];
+                        reportSheet.Range["E38"].Value2 = dataSheet.Range["E" + maxRow].Value2;
                         Excel.Range maxVoltRange = reportSheet.Range["G38", "J38"];
                         maxVoltRange.Formula = dataSheet.Range["I" + maxRow, "L" + maxRow].Formula;
                         Marshal.ReleaseComObject(maxVoltRange);
@@ -450,15 +450,15 @@ namespace I0R700Link
                                 dayChart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary).CategoryType = Excel.XlCategoryType.xlCategoryScale;
                                 updateChartData(ref blockFirst, ref blockLast, ref blockStart, ref blockEnd, ref blockLength, sessionIndex, endIndex, 1, perDay);
                             }
+                            drawChart(dataSheet, dayChart, blockStart, blockEnd, blockFirst, blockLast, thirdColumn, thirdIndex, fileFormat);
+                            Marshal.ReleaseComObject(dayChart);
+                            Marshal.ReleaseComObject(dayObject);
+                            Marshal.ReleaseComObject(dayObjects);
                             // DoEvents lets the progress form handle its suspend button between
                             // charts; a suspended run keeps the charts already drawn and still
                             // saves the file.
                             Application.DoEvents();
                             if (progressForm.BIsSuspended) break;
-                            drawChart(dataSheet, dayChart, blockStart, blockEnd, blockFirst, blockLast, thirdColumn, thirdIndex, fileFormat);
-                            Marshal.ReleaseComObject(dayChart);
-                            Marshal.ReleaseComObject(dayObject);
-                            Marshal.ReleaseComObject(dayObjects);
                             day++;
                             if (day >= dayCount) break;
 
@@ -570,6 +570,8 @@ namespace I0R700Link
                         Excel.Range nameCell = dataSheet.Range["C1"];
                         rightCell.Value2 = nameCell.Value2;
                         Marshal.ReleaseComObject(nameCell);
+                        Marshal.ReleaseComObject(leftCell);
+                        Marshal.ReleaseComObject(rightCell);
 
                         leftCell = weeklySheet.Range["C2"];
                         rightCell = weeklySheet.Range["D2"];
@@ -577,6 +579,8 @@ namespace I0R700Link
                         nameCell = dataSheet.Range["B1"];
                         rightCell.Value2 = nameCell.Value2;
                         Marshal.ReleaseComObject(nameCell);
+                        Marshal.ReleaseComObject(leftCell);
+                        Marshal.ReleaseComObject(rightCell);
 
                         leftCell = weeklySheet.Cells[2, 5];
                         rightCell = weeklySheet.Cells[2, 6];
@@ -587,6 +591,8 @@ namespace I0R700Link
                         }
                         double graphWidth = 283;
                         double graphHeight = leftCell.Height * 13.5;
+                        Marshal.ReleaseComObject(leftCell);
+                        Marshal.ReleaseComObject(rightCell);
 
                         Excel.Range topCell = weeklySheet.Range["A3"];
                         double graphTop = topCell.Top;

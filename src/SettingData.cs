@@ -164,6 +164,10 @@ namespace I0R700Link
                     fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                     XmlSerializer formatter = new XmlSerializer(typeof(SettingData));
                     formatter.Serialize(fs, Instance);
+                    fs.Close();
+                    // Copying the new defaults to the _config path lets the next load find them
+                    // there. It runs only once the defaults were written.
+                    File.Copy(path, GetSettingPath());
                 }
                 catch (Exception e)
                 {
@@ -173,9 +177,6 @@ namespace I0R700Link
                 {
                     if (fs != null) fs.Close();
                 }
-                // Copying the new defaults to the _config path lets the next load find them there.
-                // This step runs outside the try block.
-                File.Copy(path, GetSettingPath());
             }
         }
 
@@ -214,13 +215,21 @@ namespace I0R700Link
             {
 
                 FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-                XmlSerializer formatter = new XmlSerializer(typeof(SettingData));
-                object obj = formatter.Deserialize(fs);
-                fs.Close();
-                Instance = (SettingData)obj;
+                try
+                {
+                    XmlSerializer formatter = new XmlSerializer(typeof(SettingData));
+                    object obj = formatter.Deserialize(fs);
+                    Instance = (SettingData)obj;
+                }
+                finally
+                {
+                    fs.Close();
+                }
             }
             else
             {
+                // CreateDirectory does nothing if the folder already exists.
+                Directory.CreateDirectory(MyDocument);
                 Instance.setDefault();
                 FileStream fs = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
                 XmlSerializer formatter = new XmlSerializer(typeof(SettingData));
@@ -245,9 +254,13 @@ namespace I0R700Link
             // The settings are stored as XML bytes in the key's unnamed default value.
             byte[] bData = (Byte[])key.GetValue("");
 
-            MemoryStream ms = new MemoryStream(bData, false);
-            Instance = (SettingData)formatter.Deserialize(ms);
-            ms.Close();
+            // Nothing is stored before the first SaveToRegistry: the settings stay as they are.
+            if (bData != null)
+            {
+                MemoryStream ms = new MemoryStream(bData, false);
+                Instance = (SettingData)formatter.Deserialize(ms);
+                ms.Close();
+            }
 
             key.Close();
         }

@@ -40,8 +40,8 @@ namespace I0R700Link
 
         public void setText(string text)
         {
-            this.label.Text = text;
             int oldWidth = this.label.Width;
+            this.label.Text = text;
             // The form widens to leave 20 pixels on each side of the auto-sized label. It never
             // narrows, so a shorter message keeps the wider form.
             if (this.label.Width + 40 > this.Width)

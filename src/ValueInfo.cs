@@ -72,6 +72,7 @@ namespace I0R700Link
             {
                 this.date = src.date;
                 this.length = src.length;
+                this.kindData = src.kindData;
                 // Relies on src.rawData being at least as long as this one, which holds when both
                 // use the default 64-byte buffer.
                 for (int i = 0; i < this.rawData.Length; i++)

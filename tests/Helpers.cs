@@ -132,7 +132,7 @@ namespace I0R700Link.Tests
         public static readonly string Dir = Path.Combine(Home, "I0R700");
         public static string ImportDir => Path.Combine(Dir, "Import");
         public static string Config => Path.Combine(Dir, "I0R700Link_config");
-        /// <summary>A folder of this test's own: the program leaves a CSV file it has read open until the GC closes it.</summary>
+        /// <summary>A folder of this test's own.</summary>
         public readonly string CsvDir = Path.Combine(Home, "csv", Guid.NewGuid().ToString("N").Substring(0, 8));
         public readonly Dialogs Dlg;
         public MainForm Main;
@@ -182,17 +182,20 @@ namespace I0R700Link.Tests
         public string Text(string label) => C<Control>(label).Text;
         public MainForm.SESSION_FILE[] SessionArray => C<MainForm.SESSION_FILE[]>("sessionArray");
 
-        /// <summary>Loads CSV files as openClick_common does after its dialog.</summary>
+        /// <summary>Loads CSV files of one folder through openClick_common, picking them in Mono's file dialog.</summary>
         public void Open(params string[] paths)
         {
-            var names = paths.Select(Path.GetFileName).ToArray();
-            var files = (string[])paths.Clone();
-            var outFiles = new List<string>();
-            var args = new object[] { files, names, outFiles };
-            bool sd = (bool)R.Call(Main, "checkSdDataAndConvert", args);
-            files = (string[])args[0];
-            if (!sd) for (int i = 0; i < files.Length && files[i] != null; i++) outFiles.Add(paths[i]);
-            if (outFiles.Count > 0) R.Call(Main, "dispWholeUI", outFiles);
+            var dlg = new OpenFileDialog { InitialDirectory = Path.GetDirectoryName(paths[0]) };
+            var onForm = Dlg.OnForm;
+            Dlg.OnForm = f =>
+            {
+                if (f != R.Get<Form>(dlg, "form")) return onForm(f);
+                R.Get<ComboBox>(dlg, "fileNameComboBox").Text = string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                return true;
+            };
+            R.Call(Main, "openClick_common", dlg);
+            Dlg.OnForm = onForm;
             Pump(100);
         }
 

@@ -31,6 +31,10 @@ namespace I0R700Link.Tests
             Plug(Mem.Empty());
             Assert.True(Item("SetDateToolStripMenuItem").Enabled);
             Assert.True(C<PictureBox>("pictureBoxConnect").Visible);
+            var inUse = Enumerable.Range(0, 9).Select(i => new DeviceInfo()).ToArray();   // a change that leaves the meter in use
+            inUse[0].serialNumber = ((DeviceInfo)R.T("DeviceInfoMng").GetProperty("UiDevInfo").GetValue(R.Instance("DeviceInfoMng"))).serialNumber;
+            Assert.True(Main.checkDevice(inUse));
+            Assert.True(Item("ImportToolStripMenuItem").Enabled && C<PictureBox>("pictureBoxConnect").Visible);
             Unplug();
             Assert.True(Until(() => !Item("ImportToolStripMenuItem").Enabled, 5000));
             Assert.False(Item("SetDateToolStripMenuItem").Enabled);

@@ -74,16 +74,20 @@ namespace I0R700Link.Tests
         }
 
         [Fact]
-        public void Open_SdCardFileWithTwoSessions_IsSplitPerSession()
+        public void Open_SdCardFileWithTwoSessions_IsSplitPerSession_BesideSessionFile()
         {
             string sd = Path.Combine(CsvDir, "SDDATA02.csv");
             File.WriteAllLines(sd, SdSession(1, T1, 2, "1.200,0.100,101.0,20.00,,,,,,,10.0")
                 .Concat(SdSession(2, T2, 3, "0.500,0.100,101.0,20.00,,,,,,,10.0", "0.600,0.200,101.0,21.00,,,,,,,11.0")));
+            string empty = Path.Combine(CsvDir, "ZEMPTY.csv");
+            File.WriteAllText(empty, "");
             Start();
-            Open(sd);
+            Open(empty, sd, B);
+            Assert.Single(Dlg.Texts);               // the empty file's error
             Assert.Equal(2, Directory.GetFiles(Directory.GetDirectories(ImportDir).Single()).Length);
-            Assert.Equal(new[] { 1, 2 }, SessionArray.Select(s => s.sessionNum));
-            Assert.Equal(new[] { 1, 2 }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[8].Value));
+            Assert.Equal(new[] { 2, 1, 2 }, SessionArray.Select(s => s.sessionNum));
+            Assert.Equal(new[] { "A0000002", "SDDATA02_001", "SDDATA02_002" }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+            Assert.Equal(new[] { 2, 1, 2 }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[8].Value));
         }
 
         [Theory]
@@ -102,12 +106,19 @@ namespace I0R700Link.Tests
         }
 
         [Fact]
-        public void Open_WrongFileBeforeGoodOne_ShowsTheGoodSession()
+        public void Open_WrongFilesBeforeGoodOne_ShowsTheGoodSession()
         {
             string bad = Csv.Write(CsvDir, "0WRONG01", 3, T1, 10, "1.000", "abc");
+            string empty = Path.Combine(CsvDir, "0EMPTY.csv"), twoLines = Path.Combine(CsvDir, "0TWOLINE.csv");
+            File.WriteAllText(empty, "");
+            File.WriteAllLines(twoLines, File.ReadAllLines(A).Take(2));
+            string shortStart = Csv.Write(CsvDir, "0START05", 4, T1, 10, "1.000");
+            File.WriteAllText(shortStart, File.ReadAllText(shortStart).Replace(",Avg:1,CT:0,1P-I0R", ""));
             Start();
-            Open(bad, A);
-            Assert.Equal(new[] { bad + " " + R.Str("FileFormatIsWrong") }, Dlg.Texts);
+            Open(empty, twoLines, shortStart, bad, A);
+            string wrong = " " + R.Str("FileFormatIsWrong");
+            Assert.Equal(new[] { shortStart + wrong, bad + wrong }, Dlg.Texts.Where(t => t.EndsWith(wrong)));
+            Assert.Equal(4, Dlg.Texts.Count);       // and one error each for the empty and the two-line file
             Assert.Equal(new[] { "001" }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
             Assert.Equal(6, Data.Rows.Count);
         }
@@ -183,6 +194,8 @@ namespace I0R700Link.Tests
             Data.CurrentCell = Data[0, 2];     // an error reading shows its date only
             Pump(50);
             Assert.Equal(new[] { "2024/05/01 09:00:20", "", "" }, new[] { "labelDateText", "labelIor", "labelR" }.Select(Text));
+            Assert.Equal(MarkerStyle.Circle, Chart.Series[0].Points[3].MarkerStyle);     // the minimum's mark is back
+            Assert.Equal("2024/05/01 09:00:30\n0.8", Chart.Series[0].Points[3].Label);
 
             Point p = PixelOf(5);
             var hit = Chart.HitTest(p.X, p.Y);
@@ -192,6 +205,23 @@ namespace I0R700Link.Tests
             Pump(50);
             Assert.Equal(5, Data.CurrentRow.Index);
             Assert.Equal(new[] { "2024/05/01 09:00:50", "1.000mA" }, new[] { "labelDateText", "labelIor" }.Select(Text));
+        }
+
+        [Fact]
+        public void Chart_OverloadedIoKeepsIorPoint_ErrorOnlySessionLoads()
+        {
+            string olIo = Csv.Write(CsvDir, "IOOL0001", 1, T1, 10, "1.200", "0.900");
+            File.WriteAllText(olIo, File.ReadAllText(olIo).Replace("1.200,0.100", "1.200,OL"));
+            string errors = Csv.Write(CsvDir, "ZERR0001", 2, T2, 10, Enumerable.Repeat("E01-02", 10).ToArray());
+            Start();
+            Open(olIo, errors);
+            Assert.False(Chart.Series[0].Points[0].IsEmpty);
+            Assert.True(Chart.Series[1].Points[0].IsEmpty);
+            Sessions.CurrentCell = Sessions[0, 1];
+            Pump(100);
+            Assert.Empty(Dlg.Texts);
+            Assert.Equal(10, Data.Rows.Count);
+            Assert.Equal(Color.Red, Data.Rows[9].Cells[0].Style.ForeColor);
         }
 
         [Fact]

@@ -13,7 +13,8 @@
  *                0x03 yy mm dd hh mi ss  set the clock, reply 0x06 ACK / 0x15 NACK
  *                0x02 / 0x12  end the transfer, drop what is still queued
  *   getDmmData   next queued report (0), else ~100 ms then WAIT_TIMEOUT (0x102);
- *                closed or unknown handle: ERROR_DEVICE_NOT_CONNECTED (0x48F)
+ *                closed or unknown handle: ERROR_DEVICE_NOT_CONNECTED (0x48F);
+ *                the buffer it hands out is the library's, valid until the next call
  *   CloseHandle  closes the meter's handle (1), anything else fails (0)
  *
  * Build: gcc -shared -fPIC -O2 -o libHidApi.so HidApi.c -lpthread
@@ -60,6 +61,7 @@ static unsigned char reply[REPORT_LEN];
 static int reply_pending;            /* one date reply queued */
 static unsigned char *memory;        /* memory being transferred, NULL when none */
 static size_t memory_offset;         /* next byte of memory to send */
+static unsigned char received[REPORT_LEN]; /* library-owned buffer handed out by getDmmData */
 
 static void drop_queue_locked(void)
 {
@@ -141,14 +143,13 @@ int getDmmData(void *handle, int length, unsigned char **buffer)
 {
     size_t len = length > 0 ? (size_t)length : 0;
     size_t n = len < REPORT_LEN ? len : REPORT_LEN;
-    unsigned char *buf = calloc(1, len ? len : 1);
-    if (buffer == NULL) {
-        free(buf);
+    unsigned char *buf = received;
+    if (buffer == NULL || len > sizeof received)
         return ERROR_INVALID_PARAMETER;
-    }
-    *buffer = buf;
 
     pthread_mutex_lock(&lock);
+    memset(buf, 0, sizeof received);
+    *buffer = buf;
     if (handle != METER_HANDLE || !is_open) {
         pthread_mutex_unlock(&lock);
         return ERROR_DEVICE_NOT_CONNECTED;
