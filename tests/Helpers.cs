@@ -190,6 +190,8 @@ namespace I0R700Link.Tests
             Dlg.OnForm = f =>
             {
                 if (f != R.Get<Form>(dlg, "form")) return onForm(f);
+                var lister = R.Get<System.Threading.Thread>(R.Get<object>(dlg, "vfs"), "worker");
+                if (lister != null && lister.IsAlive) return false;     // the dialog lists the folder on a thread of its own
                 R.Get<ComboBox>(dlg, "fileNameComboBox").Text = string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
                 return true;

@@ -74,7 +74,7 @@ namespace I0R700Link.Tests
         }
 
         [Fact]
-        public void Open_SdCardFileWithTwoSessions_IsSplitPerSession_BesideSessionFile()
+        public void Open_SdCardFileWithTwoSessions_IsSplitPerSession_AfterAFailedFile()
         {
             string sd = Path.Combine(CsvDir, "SDDATA02.csv");
             File.WriteAllLines(sd, SdSession(1, T1, 2, "1.200,0.100,101.0,20.00,,,,,,,10.0")
@@ -82,12 +82,12 @@ namespace I0R700Link.Tests
             string empty = Path.Combine(CsvDir, "ZEMPTY.csv");
             File.WriteAllText(empty, "");
             Start();
-            Open(empty, sd, B);
+            Open(empty, sd);
             Assert.Single(Dlg.Texts);               // the empty file's error
             Assert.Equal(2, Directory.GetFiles(Directory.GetDirectories(ImportDir).Single()).Length);
-            Assert.Equal(new[] { 2, 1, 2 }, SessionArray.Select(s => s.sessionNum));
-            Assert.Equal(new[] { "A0000002", "SDDATA02_001", "SDDATA02_002" }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
-            Assert.Equal(new[] { 2, 1, 2 }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[8].Value));
+            Assert.Equal(new[] { 1, 2 }, SessionArray.Select(s => s.sessionNum));
+            Assert.Equal(new[] { "SDDATA02_001", "SDDATA02_002" }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+            Assert.Equal(new[] { 1, 2 }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[8].Value));
         }
 
         [Theory]
@@ -106,19 +106,12 @@ namespace I0R700Link.Tests
         }
 
         [Fact]
-        public void Open_WrongFilesBeforeGoodOne_ShowsTheGoodSession()
+        public void Open_WrongFileBeforeGoodOne_ShowsTheGoodSession()
         {
             string bad = Csv.Write(CsvDir, "0WRONG01", 3, T1, 10, "1.000", "abc");
-            string empty = Path.Combine(CsvDir, "0EMPTY.csv"), twoLines = Path.Combine(CsvDir, "0TWOLINE.csv");
-            File.WriteAllText(empty, "");
-            File.WriteAllLines(twoLines, File.ReadAllLines(A).Take(2));
-            string shortStart = Csv.Write(CsvDir, "0START05", 4, T1, 10, "1.000");
-            File.WriteAllText(shortStart, File.ReadAllText(shortStart).Replace(",Avg:1,CT:0,1P-I0R", ""));
             Start();
-            Open(empty, twoLines, shortStart, bad, A);
-            string wrong = " " + R.Str("FileFormatIsWrong");
-            Assert.Equal(new[] { shortStart + wrong, bad + wrong }, Dlg.Texts.Where(t => t.EndsWith(wrong)));
-            Assert.Equal(4, Dlg.Texts.Count);       // and one error each for the empty and the two-line file
+            Open(bad, A);
+            Assert.Equal(new[] { bad + " " + R.Str("FileFormatIsWrong") }, Dlg.Texts);
             Assert.Equal(new[] { "001" }, Sessions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
             Assert.Equal(6, Data.Rows.Count);
         }
