@@ -1,5 +1,5 @@
 // A plain stand-in for the Excel interop assembly (Microsoft.Office.Interop.Excel), written from
-// the program's own calls in MainForm1.cs (drawChart) and MainForm.8.cs (buttonReport_Click,
+// the program's own calls in MainForm.Charts.cs (drawChart) and MainForm.Report.cs (buttonReport_Click,
 // setRangeValue, drawLegendLine, addSeries). It holds only the types, members and enum values the
 // program names, and keeps what the program sets and gives it back: workbooks, sheets, cell values
 // and formulas, formats, charts, series, axes and shapes live in memory. Nothing is painted and no
