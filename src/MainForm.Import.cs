@@ -22,7 +22,7 @@ namespace I0R700Link
                     impBinaryFile.Write(valueArray.rawData);
                     // Each received packet is written at the running offset, then the offset moves
                     // on by a fixed 64 bytes, whatever valueArray.length is.
-                    rsvLen += 64;
+                    rsvLen += Data.RcvDataLength;
                     rcvWaitCounter = 0;
 
                     if (impPrgFrm != null)
@@ -39,13 +39,13 @@ namespace I0R700Link
                         // Progress is scaled against 786432 bytes, which is also the size at which
                         // the transfer ends (see below). For example, 393216 bytes received with a
                         // maximum of 100 gives 50.
-                        int val = rsvLen * impPrgFrm.ProgressMaxValue / 786432;
+                        int val = rsvLen * impPrgFrm.ProgressMaxValue / Data.ImportTotalSize;
                         impPrgFrm.changeValue(val);
                     }
 
                     // The import ends once 786432 bytes have been written. The file is closed
                     // before convertBinToCsv reads it back with ReadAllBytes.
-                    if (rsvLen >= 786432)
+                    if (rsvLen >= Data.ImportTotalSize)
                     {
                         impPrgFrm.Close();
                         impBinaryFile.Close();
@@ -62,12 +62,12 @@ namespace I0R700Link
                 {
                     switch (valueArray.kindData)
                     {
-                        case 6:
+                        case Data.PAR_TO_PC_ACK:
                             MeasureState.Instance.State = 1;
                             MessageBox.Show(ResourceMng.Instance.resMgr.GetString("SetDateToDeviceOK"), "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             break;
 
-                        case 21:
+                        case Data.PAR_TO_PC_NACK:
                             MeasureState.Instance.State = 1;
                             MessageBox.Show(ResourceMng.Instance.resMgr.GetString("SetDateToDeviceNG"), "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             break;
@@ -106,11 +106,11 @@ namespace I0R700Link
                 // and the handle is closed before the message appears.
                 if (errCount >= 2)
                 {
-                    if (error.deviceMngNum >= 0 && DeviceInfoMng.Instance.UiDevInfo.handle != new IntPtr(-1))
+                    if (error.deviceMngNum >= 0 && DeviceInfoMng.Instance.UiDevInfo.handle != (IntPtr)InvalidCode.INVALID_HANDLE_VALUE)
                     {
                         DeviceInfoMng.closeHandle(DeviceInfoMng.Instance.UiDevInfo);
                         DeviceInfoMng.Instance.UiDevInfo.devicePathname = null;
-                        DeviceInfoMng.Instance.UiDevInfo.handle = new IntPtr(-1);
+                        DeviceInfoMng.Instance.UiDevInfo.handle = (IntPtr)InvalidCode.INVALID_HANDLE_VALUE;
                     }
 
                     errCount = 0;
@@ -148,7 +148,7 @@ namespace I0R700Link
         {
             try
             {
-                if (SettingData.Instance.Language == 2)
+                if (SettingData.Instance.Language == LANGUAGE.ENGLISH)
                     System.Diagnostics.Process.Start(@".\Help\I0R700 Link Help.chm");
                 else
                     System.Diagnostics.Process.Start(@".\Help\I0R700 Link Help.chm");
@@ -238,7 +238,7 @@ namespace I0R700Link
 
             for (int ofs = startOfs; ofs <= endOfs; ofs++)
             {
-                if (data[ofs] != 0xdd)
+                if (data[ofs] != MeasValue.OL_VALUE)
                 {
                     ret = false;
                     break;
@@ -268,7 +268,7 @@ namespace I0R700Link
                 int preSessionNo = sessionNo[1];
                 // When both bytes 0 and 1 are 0xFF, the log is treated as holding no sessions, and
                 // no progress form is opened.
-                if (preSessionNo == 0xff && sessionNo[0] == 0xff)
+                if (preSessionNo == MeasValue.NOT_DATA && sessionNo[0] == MeasValue.NOT_DATA)
                 {
                     MessageBox.Show(ResourceMng.Instance.resMgr.GetString("ImportDataIsNothing"), "I0R700 Link", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -282,12 +282,12 @@ namespace I0R700Link
 
                 int searchNo = 0;
                 int spNum;
-                for (spNum = 0; spNum < 3067; spNum++)
+                for (spNum = 0; spNum < Session.LAST_PAGE; spNum++)
                 {
                     // The oldest block of the session is the one whose byte 1 matches the session
                     // number and whose byte 0 has bit 0x80 set. If none matches, searchNo stays 0
                     // and the scan starts at block 0.
-                    if (preSessionNo == logData[spNum * 256 + 1] && (logData[spNum * 256] & 0x80) != 0)
+                    if (preSessionNo == logData[spNum * ImportDef.PageSize + Session.NUM_OFS] && (logData[spNum * ImportDef.PageSize] & Session.START_BIT) != 0)
                     {
                         searchNo = spNum;
                         break;
@@ -306,14 +306,14 @@ namespace I0R700Link
                 int err = setHeaderStr(ref startInfoStr, ref logData, ref measCmd, ref memoInfStr,
                                         ref memoValStr, ref fileName, ref titleStr, ref updateDate, ref interval,
                                         searchNo, preSessionNo);
-                if (err > 0)
+                if (err > IMPORT_ERR.OK)
                 {
                     string[] pErrMsg = { ResourceMng.Instance.resMgr.GetString("ImportIntervalErr"),
                                           ResourceMng.Instance.resMgr.GetString("ImportMeasCmdErr"),
                                           ResourceMng.Instance.resMgr.GetString("ImportDateErr")};
                     string errMsg = ResourceMng.Instance.resMgr.GetString("ImportOtherErr");
 
-                    if (err >= 1 && err <= 3)
+                    if (err >= IMPORT_ERR.INTERVAL && err <= IMPORT_ERR.DATE)
                     {
                         errMsg = pErrMsg[err - 1];
                     }
@@ -343,23 +343,23 @@ namespace I0R700Link
                 sr1.WriteLine(startInfoStr);
 
                 int endSearchNo = 0;
-                for (spNum = searchNo; spNum < 3067; spNum++)
+                for (spNum = searchNo; spNum < Session.LAST_PAGE; spNum++)
                 {
-                    if (preSessionNo != logData[spNum * 256 + 1])
+                    if (preSessionNo != logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                     {
                         break;
                     }
 
-                    for (int rcdNo = 0; rcdNo < 9; rcdNo++)
+                    for (int rcdNo = 0; rcdNo < Session.DATA_CNT; rcdNo++)
                     {
                         string lineInfo = null;
-                        byte[] measData = new byte[24];
+                        byte[] measData = new byte[MeasValue.SIZE];
 
                         // Each 256-byte block holds up to nine 24-byte records starting at offset
                         // 40, so record 8 ends at byte 256 (40 + 9 * 24). A first byte of 0xFF
                         // marks an unused slot and ends the block.
-                        System.Array.Copy(logData, spNum * 256 + 40 + rcdNo * 24, measData, 0, 24);
-                        if (measData[0] == 0xff)
+                        System.Array.Copy(logData, spNum * ImportDef.PageSize + Session.DATA_OFS + rcdNo * MeasValue.SIZE, measData, 0, MeasValue.SIZE);
+                        if (measData[0] == MeasValue.NOT_DATA)
                         {
                             break;
                         }
@@ -374,7 +374,7 @@ namespace I0R700Link
                     }
 
                     endSearchNo = spNum;
-                    cntProgress += 256;
+                    cntProgress += ImportDef.PageSize;
                     progressUpdate(cntProgress);
                 }
 
@@ -385,17 +385,17 @@ namespace I0R700Link
                 {
                     for (spNum = 0; spNum < searchNo; spNum++)
                     {
-                        if (preSessionNo != logData[spNum * 256 + 1])
+                        if (preSessionNo != logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                         {
                             break;
                         }
 
-                        for (int rcdNo = 0; rcdNo < 9; rcdNo++)
+                        for (int rcdNo = 0; rcdNo < Session.DATA_CNT; rcdNo++)
                         {
                             string lineInfo = null;
-                            byte[] measData = new byte[24];
-                            System.Array.Copy(logData, spNum * 256 + 40 + rcdNo * 24, measData, 0, 24);
-                            if (measData[0] == 0xff)
+                            byte[] measData = new byte[MeasValue.SIZE];
+                            System.Array.Copy(logData, spNum * ImportDef.PageSize + Session.DATA_OFS + rcdNo * MeasValue.SIZE, measData, 0, MeasValue.SIZE);
+                            if (measData[0] == MeasValue.NOT_DATA)
                             {
                                 break;
                             }
@@ -406,7 +406,7 @@ namespace I0R700Link
                         }
 
                         endSearchNo = spNum;
-                        cntProgress += 256;
+                        cntProgress += ImportDef.PageSize;
                         progressUpdate(cntProgress);
                     }
                 }
@@ -416,14 +416,14 @@ namespace I0R700Link
                 // first session wrapped, the scan stops at searchNo; otherwise it stops at the
                 // end, block 3067.
                 int stSr = endSearchNo + 1; // 次回のスタート
-                int endSr = (searchNo != 0) ? (searchNo) : (3067);
+                int endSr = (searchNo != 0) ? (searchNo) : (Session.LAST_PAGE);
                 preSessionNo = -1;
                 spNum = stSr;
                 while (spNum < endSr)
                 {
-                    preSessionNo = logData[spNum * 256 + 1];
+                    preSessionNo = logData[spNum * ImportDef.PageSize + Session.NUM_OFS];
 
-                    if (preSessionNo == 0xff)
+                    if (preSessionNo == MeasValue.NOT_DATA)
                     {
                         break;
                     }
@@ -433,14 +433,14 @@ namespace I0R700Link
                         ref memoValStr, ref fileName, ref titleStr, ref updateDate, ref interval,
                         spNum, preSessionNo);
 
-                    if (err > 0)
+                    if (err > IMPORT_ERR.OK)
                     {
                         string[] pErrMsg = { ResourceMng.Instance.resMgr.GetString("ImportIntervalErr"),
                                               ResourceMng.Instance.resMgr.GetString("ImportMeasCmdErr"),
                                               ResourceMng.Instance.resMgr.GetString("ImportDateErr")};
                         string errMsg = ResourceMng.Instance.resMgr.GetString("ImportOtherErr");
 
-                        if (err >= 1 && err <= 3)
+                        if (err >= IMPORT_ERR.INTERVAL && err <= IMPORT_ERR.DATE)
                         {
                             errMsg = pErrMsg[err - 1];
                         }
@@ -454,7 +454,7 @@ namespace I0R700Link
                         // On a header error, every block of the failed session is skipped so the
                         // outer loop resumes at the next session number. spNum must advance here,
                         // or the loop would retry the same block forever.
-                        while (spNum < endSr && preSessionNo == logData[spNum * 256 + 1])
+                        while (spNum < endSr && preSessionNo == logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                         {
                             ++spNum;
                         }
@@ -474,17 +474,17 @@ namespace I0R700Link
 
                     while (spNum < endSr)
                     {
-                        if (preSessionNo != logData[spNum * 256 + 1])
+                        if (preSessionNo != logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                         {
                             break;
                         }
 
-                        for (int rcdNo = 0; rcdNo < 9; rcdNo++)
+                        for (int rcdNo = 0; rcdNo < Session.DATA_CNT; rcdNo++)
                         {
                             string lineInfo = null;
-                            byte[] measData = new byte[24];
-                            System.Array.Copy(logData, spNum * 256 + 40 + rcdNo * 24, measData, 0, 24);
-                            if (measData[0] == 0xff)
+                            byte[] measData = new byte[MeasValue.SIZE];
+                            System.Array.Copy(logData, spNum * ImportDef.PageSize + Session.DATA_OFS + rcdNo * MeasValue.SIZE, measData, 0, MeasValue.SIZE);
+                            if (measData[0] == MeasValue.NOT_DATA)
                             {
                                 break;
                             }
@@ -501,12 +501,12 @@ namespace I0R700Link
                     {
                         sr1.Close();
                     }
-                    else if (preSessionNo != logData[spNum * 256 + 1])
+                    else if (preSessionNo != logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                     {
                         sr1.Close();
                     }
 
-                    cntProgress += 256;
+                    cntProgress += ImportDef.PageSize;
                     progressUpdate(cntProgress);
                 }
 
@@ -575,18 +575,18 @@ namespace I0R700Link
             string dateFormat = "yyyy/MM/dd HH:mm:ss";
             DateTime dt;
 
-            startInfoStr = "20" + cnvBCDtoInt(logData[spNum * 256 + 2]).ToString("D2");
-            startInfoStr = startInfoStr + "/" + cnvBCDtoInt(logData[spNum * 256 + 3]).ToString("D2");
-            startInfoStr = startInfoStr + "/" + cnvBCDtoInt(logData[spNum * 256 + 4]).ToString("D2") + " ";
-            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * 256 + 5]).ToString("D2") + ":";
-            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * 256 + 6]).ToString("D2") + ":";
-            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * 256 + 7]).ToString("D2");
+            startInfoStr = "20" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_OFS]).ToString("D2");
+            startInfoStr = startInfoStr + "/" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_MONTH_OFS]).ToString("D2");
+            startInfoStr = startInfoStr + "/" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_DAY_OFS]).ToString("D2") + " ";
+            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_HOUR_OFS]).ToString("D2") + ":";
+            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_MINUTE_OFS]).ToString("D2") + ":";
+            startInfoStr = startInfoStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.DATE_SECOND_OFS]).ToString("D2");
 
             // The date is built from BCD bytes 2 to 7, with a fixed "20" before the year. An
             // impossible date such as month 13 fails here and gives error 3.
             if (!System.DateTime.TryParse(startInfoStr, out dt))
             {
-                return 3;
+                return IMPORT_ERR.DATE;
             }
 
             DateTime dt1 = DateTime.ParseExact("2000/01/01 00:00:00", dateFormat, System.Globalization.CultureInfo.InvariantCulture);
@@ -598,41 +598,41 @@ namespace I0R700Link
 
             // Block byte 0 packs the fields: bits 0-2 are the interval (0 is an error), bit 3 is
             // Event, bit 4 is Endless and bit 7 marks a session's first block.
-            interval = (logData[spNum * 256] & 0B00000111);
+            interval = (logData[spNum * ImportDef.PageSize] & Session.INTERVAL_BIT);
             if (interval == 0)
             {
-                return 1;
+                return IMPORT_ERR.INTERVAL;
             }
             startInfoStr = startInfoStr + ",Interval:" + interval.ToString("0");
-            startInfoStr = startInfoStr + ",Event:" + ((logData[spNum * 256] >> 3) & 0B0000_0001).ToString("0") + ",";
-            startInfoStr = startInfoStr + "Endless:" + ((logData[spNum * 256] >> 4) & 0B0000_0001).ToString("0") + ",";
+            startInfoStr = startInfoStr + ",Event:" + ((logData[spNum * ImportDef.PageSize] >> 3) & 0B0000_0001).ToString("0") + ",";
+            startInfoStr = startInfoStr + "Endless:" + ((logData[spNum * ImportDef.PageSize] >> 4) & 0B0000_0001).ToString("0") + ",";
             // Block byte 9 packs the fields: bits 4-7 are Range, bits 2-3 are Avg and bits 0-1 are
             // CT.
-            startInfoStr = startInfoStr + "Range:" + ((logData[spNum * 256 + 9] >> 4) & 0B0000_1111).ToString("0") + ",";
-            startInfoStr = startInfoStr + "Avg:" + ((logData[spNum * 256 + 9] >> 2) & 0B0000_0011).ToString("0") + ",";
-            startInfoStr = startInfoStr + "CT:" + (logData[spNum * 256 + 9] & 0B0000_0011).ToString("0") + ",";
+            startInfoStr = startInfoStr + "Range:" + ((logData[spNum * ImportDef.PageSize + Session.DATA_INF_OFS] >> 4) & 0B0000_1111).ToString("0") + ",";
+            startInfoStr = startInfoStr + "Avg:" + ((logData[spNum * ImportDef.PageSize + Session.DATA_INF_OFS] >> 2) & 0B0000_0011).ToString("0") + ",";
+            startInfoStr = startInfoStr + "CT:" + (logData[spNum * ImportDef.PageSize + Session.DATA_INF_OFS] & 0B0000_0011).ToString("0") + ",";
 
-            measCmd = logData[spNum * 256 + 8];
+            measCmd = logData[spNum * ImportDef.PageSize + Session.MEAS_CMD_OFS];
             // Command codes 64 to 74 map to aryMeasCmd[0..10]. Any other code adds no name but is
             // still used by setMeasStr.
-            if (measCmd >= 64 && measCmd <= 74)
+            if (measCmd >= MEAS_CMD.MIN_VALUE && measCmd <= MEAS_CMD.MAX_VALUE)
             {
-                startInfoStr = startInfoStr + aryMeasCmd[measCmd - 64];
+                startInfoStr = startInfoStr + aryMeasCmd[measCmd - MEAS_CMD.MIN_VALUE];
             }
 
             memoInfStr = "MEMO:";
 
             string dtStr = null;
-            dtStr = dtStr + "20" + cnvBCDtoInt(logData[spNum * 256 + 10]).ToString("D2");
-            dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * 256 + 11]).ToString("D2");
-            dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * 256 + 12]).ToString("D2") + " ";
-            dtStr = dtStr + cnvBCDtoInt(logData[spNum * 256 + 13]).ToString("D2") + ":";
-            dtStr = dtStr + cnvBCDtoInt(logData[spNum * 256 + 14]).ToString("D2") + ":";
-            dtStr = dtStr + cnvBCDtoInt(logData[spNum * 256 + 15]).ToString("D2");
+            dtStr = dtStr + "20" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_YEAR_OFS]).ToString("D2");
+            dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_MONTH_OFS]).ToString("D2");
+            dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_DAY_OFS]).ToString("D2") + " ";
+            dtStr = dtStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_HOUR_OFS]).ToString("D2") + ":";
+            dtStr = dtStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_MINUTE_OFS]).ToString("D2") + ":";
+            dtStr = dtStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_SECOND_OFS]).ToString("D2");
 
             if (!System.DateTime.TryParse(dtStr, out dt))
             {
-                return 3;
+                return IMPORT_ERR.DATE;
             }
 
             memoInfStr = memoInfStr + dtStr + ",Session:" + sessionNo.ToString("000");
@@ -641,16 +641,16 @@ namespace I0R700Link
 
             byte[] work = new byte[3];
             double val = 0.0;
-            if (checkOL((spNum * 256 + 19),
-                         (spNum * 256 + 19 + 2), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_Ior_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_Ior_OFS + 2), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
             else
             {
-                work[0] = logData[spNum * 256 + 19];
-                work[1] = logData[spNum * 256 + 19 + 1];
-                work[2] = logData[spNum * 256 + 19 + 2];
+                work[0] = logData[spNum * ImportDef.PageSize + Session.MEMO_Ior_OFS];
+                work[1] = logData[spNum * ImportDef.PageSize + Session.MEMO_Ior_OFS + 1];
+                work[2] = logData[spNum * ImportDef.PageSize + Session.MEMO_Ior_OFS + 2];
                 // The value is a 24-bit big-endian number with three decimals. For example, bytes
                 // 00 30 39 give 12345, shown as 12.345.
                 val = 0.0 + ((work[0] << 16) | (work[1] << 8) | work[2]);
@@ -658,44 +658,44 @@ namespace I0R700Link
                 memoValStr = memoValStr + val.ToString("##0.000") + ",";
             }
 
-            if (checkOL((spNum * 256 + 16),
-                         (spNum * 256 + 16 + 2), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_Io_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_Io_OFS + 2), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
             else
             {
-                work[0] = logData[spNum * 256 + 16];
-                work[1] = logData[spNum * 256 + 16 + 1];
-                work[2] = logData[spNum * 256 + 16 + 2];
+                work[0] = logData[spNum * ImportDef.PageSize + Session.MEMO_Io_OFS];
+                work[1] = logData[spNum * ImportDef.PageSize + Session.MEMO_Io_OFS + 1];
+                work[2] = logData[spNum * ImportDef.PageSize + Session.MEMO_Io_OFS + 2];
                 val = 0.0 + ((work[0] << 16) | (work[1] << 8) | work[2]);
                 val = val / 1000.0;
                 memoValStr = memoValStr + val.ToString("##0.000") + ",";
             }
 
-            if (checkOL((spNum * 256 + 22),
-                         (spNum * 256 + 22 + 1), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_Va_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_Va_OFS + 1), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
             else
             {
-                work[0] = logData[spNum * 256 + 22];
-                work[1] = logData[spNum * 256 + 22 + 1];
+                work[0] = logData[spNum * ImportDef.PageSize + Session.MEMO_Va_OFS];
+                work[1] = logData[spNum * ImportDef.PageSize + Session.MEMO_Va_OFS + 1];
                 val = (work[0] << 8) | work[1];
                 val = val / 10.0;
                 memoValStr = memoValStr + val.ToString("##0.0") + ",";
             }
 
-            if (checkOL((spNum * 256 + 24),
-                         (spNum * 256 + 24 + 1), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_R_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_R_OFS + 1), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
             else
             {
-                work[0] = logData[spNum * 256 + 24];
-                work[1] = logData[spNum * 256 + 24 + 1];
+                work[0] = logData[spNum * ImportDef.PageSize + Session.MEMO_R_OFS];
+                work[1] = logData[spNum * ImportDef.PageSize + Session.MEMO_R_OFS + 1];
                 val = (work[0] << 8) | work[1];
                 val = val / 100.0;
                 memoValStr = memoValStr + val.ToString("#0.00") + ",";
@@ -705,22 +705,22 @@ namespace I0R700Link
             // voltage or resistance columns at this point.
             memoValStr = memoValStr + ",,,,,,";
 
-            if (checkOL((spNum * 256 + 28),
-                         (spNum * 256 + 28 + 1), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_THETA_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_THETA_OFS + 1), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
             else
             {
-                work[0] = logData[spNum * 256 + 28];
-                work[1] = logData[spNum * 256 + 28 + 1];
+                work[0] = logData[spNum * ImportDef.PageSize + Session.MEMO_THETA_OFS];
+                work[1] = logData[spNum * ImportDef.PageSize + Session.MEMO_THETA_OFS + 1];
                 val = (work[0] << 8) | work[1];
                 val = val / 10.0;
                 memoValStr = memoValStr + val.ToString("#0.0") + ",";
             }
 
-            if (checkOL((spNum * 256 + 30),
-                         (spNum * 256 + 30 + 1), ref logData) == true)
+            if (checkOL((spNum * ImportDef.PageSize + Session.MEMO_FREQ_OFS),
+                         (spNum * ImportDef.PageSize + Session.MEMO_FREQ_OFS + 1), ref logData) == true)
             {
                 memoValStr = memoValStr + "OL,";
             }
@@ -729,8 +729,8 @@ namespace I0R700Link
                 // The code at byte 30 is read as 1 to 4 into this table. Index 0 and any other
                 // code add nothing.
                 string[] header = { "0", "50", "60", "150", "180" };
-                byte val1 = logData[spNum * 256 + 30];
-                if (val1 >= 1 && val1 <= 4)
+                byte val1 = logData[spNum * ImportDef.PageSize + Session.MEMO_FREQ_OFS];
+                if (val1 >= MeasValue.Freq50Hz && val1 <= MeasValue.Freq180Hz)
                 {
                     memoValStr = memoValStr + header[val1];
                 }
@@ -769,17 +769,17 @@ namespace I0R700Link
                 titleStr = titleStr + "Freq (Hz)";
             }
 
-            byte[] byteArray = new byte[8];
+            byte[] byteArray = new byte[Session.MEMO_NAME_SIZE];
             for (int i = 0; i < byteArray.Length; i++)
             {
-                byteArray[i] = logData[spNum * 256 + 32 + i];
+                byteArray[i] = logData[spNum * ImportDef.PageSize + Session.MEMO_NAME_OFS + i];
             }
             // The session file name comes from eight ASCII bytes at offset 32. Trailing NUL
             // padding is trimmed.
             fileName = System.Text.Encoding.ASCII.GetString(byteArray);
             fileName = fileName.Trim(new char[] { (char)0x0000 });
 
-            return 0;
+            return IMPORT_ERR.OK;
         }
 
         private void setMeasStr(ref string line, ref byte[] val, int measCmd)
@@ -788,55 +788,55 @@ namespace I0R700Link
 
             // A first byte of 0xEE marks an error record. It is written as "E" followed by bytes 3
             // and 4, and no other columns are added.
-            if (val[0] == 0xee)
+            if (val[0] == MeasValue.ERR_VALUE)
             {
-                line = line + "E" + val[3].ToString("00") + "-" + val[4].ToString("00");
+                line = line + "E" + val[MeasValue.ERR_CODE_OFS].ToString("00") + "-" + val[MeasValue.ERR_DETAIL_OFS].ToString("00");
                 return;
             }
 
             // Bytes 3-5 (Ior) are written before bytes 0-2 (Io) to match the title order "Ior,
             // Io".
-            if (checkOL(3, 5, ref val) == true)
+            if (checkOL(MeasValue.Ior_OFS, MeasValue.Ior_OFS + 2, ref val) == true)
             {
                 line = line + "OL,";
             }
             else
             {
-                dVal = 0.0 + ((val[3] << 16) | (val[4] << 8) | val[5]);
+                dVal = 0.0 + ((val[MeasValue.Ior_OFS] << 16) | (val[MeasValue.Ior_OFS + 1] << 8) | val[MeasValue.Ior_OFS + 2]);
                 dVal = dVal / 1000.0;
                 line = line + dVal.ToString("##0.000") + ",";
             }
 
-            if (checkOL(0, 2, ref val) == true)
+            if (checkOL(MeasValue.Io_OFS, MeasValue.Io_OFS + 2, ref val) == true)
             {
                 line = line + "OL,";
             }
             else
             {
-                dVal = 0.0 + ((val[0] << 16) | (val[1] << 8) | val[2]);
+                dVal = 0.0 + ((val[MeasValue.Io_OFS] << 16) | (val[MeasValue.Io_OFS + 1] << 8) | val[MeasValue.Io_OFS + 2]);
                 dVal = dVal / 1000.0;
                 line = line + dVal.ToString("##0.000") + ",";
             }
 
             // 電圧
-            if (checkOL(22, 23, ref val) == true)
+            if (checkOL(MeasValue.Va_OFS, MeasValue.Va_OFS + 1, ref val) == true)
             {
                 line = line + "OL,";
             }
             else
             {
-                dVal = (val[22] << 8) | val[23];
+                dVal = (val[MeasValue.Va_OFS] << 8) | val[MeasValue.Va_OFS + 1];
                 dVal = dVal / 10.0;
                 line = line + dVal.ToString("##0.0") + ",";
             }
 
-            if (checkOL(6, 7, ref val) == true)
+            if (checkOL(MeasValue.R_OFS, MeasValue.R_OFS + 1, ref val) == true)
             {
                 line = line + "OL,";
             }
             else
             {
-                dVal = (val[6] << 8) | val[7];
+                dVal = (val[MeasValue.R_OFS] << 8) | val[MeasValue.R_OFS + 1];
                 dVal = dVal / 100.0;
                 line = line + dVal.ToString("#0.00") + ",";
             }
@@ -852,66 +852,66 @@ namespace I0R700Link
                 if (measCmd == 70 || measCmd == 72)
                 {
                     // 絶縁抵抗値
-                    if (checkOL(8, 9, ref val) == true)
+                    if (checkOL(MeasValue.Rmu_OFS, MeasValue.Rmu_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[8] << 8) | val[9];
+                        dVal = (val[MeasValue.Rmu_OFS] << 8) | val[MeasValue.Rmu_OFS + 1];
                         dVal = dVal / 100.0;
                         line = line + dVal.ToString("#0.00") + ",";
                     }
-                    if (checkOL(10, 11, ref val) == true)
+                    if (checkOL(MeasValue.Rmv_OFS, MeasValue.Rmv_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[10] << 8) | val[11];
+                        dVal = (val[MeasValue.Rmv_OFS] << 8) | val[MeasValue.Rmv_OFS + 1];
                         dVal = dVal / 100.0;
                         line = line + dVal.ToString("#0.00") + ",";
                     }
-                    if (checkOL(12, 13, ref val) == true)
+                    if (checkOL(MeasValue.Rmw_OFS, MeasValue.Rmw_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[12] << 8) | val[13];
+                        dVal = (val[MeasValue.Rmw_OFS] << 8) | val[MeasValue.Rmw_OFS + 1];
                         dVal = dVal / 100.0;
                         line = line + dVal.ToString("#0.00") + ",";
                     }
                 }
                 else if (measCmd >= 65 && measCmd <= 68)
                 {
-                    if (checkOL(8, 9, ref val) == true)
+                    if (checkOL(MeasValue.VrS_OFS, MeasValue.VrS_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[8] << 8) | val[9];
+                        dVal = (val[MeasValue.VrS_OFS] << 8) | val[MeasValue.VrS_OFS + 1];
                         dVal = dVal / 10.0;
                         line = line + dVal.ToString("##0.0") + ",";
                     }
-                    if (checkOL(10, 11, ref val) == true)
+                    if (checkOL(MeasValue.VrT_OFS, MeasValue.VrT_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[10] << 8) | val[11];
+                        dVal = (val[MeasValue.VrT_OFS] << 8) | val[MeasValue.VrT_OFS + 1];
                         dVal = dVal / 10.0;
                         line = line + dVal.ToString("##0.0") + ",";
                     }
-                    if (checkOL(12, 13, ref val) == true)
+                    if (checkOL(MeasValue.VrR_OFS, MeasValue.VrR_OFS + 1, ref val) == true)
                     {
                         line = line + "OL,";
                     }
                     else
                     {
-                        dVal = (val[12] << 8) | val[13];
+                        dVal = (val[MeasValue.VrR_OFS] << 8) | val[MeasValue.VrR_OFS + 1];
                         dVal = dVal / 10.0;
                         line = line + dVal.ToString("##0.0") + ",";
                     }
@@ -924,48 +924,48 @@ namespace I0R700Link
                 }
 
                 // 3相時の電圧値表示
-                if (checkOL(14, 15, ref val) == true)
+                if (checkOL(MeasValue.Vr_OFS, MeasValue.Vr_OFS + 1, ref val) == true)
                 {
                     line = line + "OL,";
                 }
                 else
                 {
-                    dVal = (val[14] << 8) | val[15];
+                    dVal = (val[MeasValue.Vr_OFS] << 8) | val[MeasValue.Vr_OFS + 1];
                     dVal = dVal / 10.0;
                     line = line + dVal.ToString("##0.0") + ",";
                 }
 
-                if (checkOL(16, 17, ref val) == true)
+                if (checkOL(MeasValue.Vs_OFS, MeasValue.Vs_OFS + 1, ref val) == true)
                 {
                     line = line + "OL,";
                 }
                 else
                 {
-                    dVal = (val[16] << 8) | val[17];
+                    dVal = (val[MeasValue.Vs_OFS] << 8) | val[MeasValue.Vs_OFS + 1];
                     dVal = dVal / 10.0;
                     line = line + dVal.ToString("##0.0") + ",";
                 }
 
-                if (checkOL(18, 19, ref val) == true)
+                if (checkOL(MeasValue.Vt_OFS, MeasValue.Vt_OFS + 1, ref val) == true)
                 {
                     line = line + "OL,";
                 }
                 else
                 {
-                    dVal = (val[18] << 8) | val[19];
+                    dVal = (val[MeasValue.Vt_OFS] << 8) | val[MeasValue.Vt_OFS + 1];
                     dVal = dVal / 10.0;
                     line = line + dVal.ToString("##0.0") + ",";
                 }
             }
 
             // The last column has no trailing comma, which ends the CSV row.
-            if (checkOL(20, 21, ref val) == true)
+            if (checkOL(MeasValue.Theta_OFS, MeasValue.Theta_OFS + 1, ref val) == true)
             {
                 line = line + "OL";
             }
             else
             {
-                dVal = (val[20] << 8) | val[21];
+                dVal = (val[MeasValue.Theta_OFS] << 8) | val[MeasValue.Theta_OFS + 1];
                 dVal = dVal / 10.0;
                 line = line + dVal.ToString("##0.0");
             }
@@ -984,7 +984,7 @@ namespace I0R700Link
                     impPrgFrm.setText((size / 1024).ToString() + "K" + ResourceMng.Instance.resMgr.GetString("ImportProgress"));
                 }
 
-                int val = size * impPrgFrm.ProgressMaxValue / 786432;
+                int val = size * impPrgFrm.ProgressMaxValue / Data.ImportTotalSize;
                 impPrgFrm.changeValue(val);
             }
         }
@@ -995,17 +995,17 @@ namespace I0R700Link
 
             // Status byte: bit 3 is the sign, bit 6 is OL, bit 4 is LB, and bits 0-2 are the
             // decimal places. For example, point 2 and raw value 1234 give "12.34".
-            if ((value[0] & 8) == 8)
+            if ((value[0] & MeasValue.SIGN_BIT) == MeasValue.SIGN_BIT)
             {
                 ret = "-";
             }
-            if ((value[0] & 0x40) == 0x40)
+            if ((value[0] & MeasValue.OL_BIT) == MeasValue.OL_BIT)
             {
                 ret = ret + "OL";
             }
             else
             {
-                int point = value[0] & 7;
+                int point = value[0] & MeasValue.DECP_BIT;
                 double tmpValue = (value[1] << 8) | value[2];
 
                 tmpValue = tmpValue / Math.Pow(10, point);
@@ -1025,7 +1025,7 @@ namespace I0R700Link
                 }
             }
 
-            if ((value[0] & 0x10) == 0x10)
+            if ((value[0] & MeasValue.BAT_BIT) == MeasValue.BAT_BIT)
             {
                 ret = ret + ", LB";
             }
