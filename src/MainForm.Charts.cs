@@ -186,7 +186,7 @@ namespace I0R700Link
                 int[] arrIndex = new int[dataGridSession.Rows.Count];
                 for (int i = 0; i < dataGridSession.Rows.Count; i++)
                 {
-                    arrIndex[i] = Int32.Parse((string)dataGridSession.Rows[i].Cells[0].Value);
+                    arrIndex[i] = Int32.Parse((string)dataGridSession.Rows[i].Cells[Session.SESS_COL].Value);
                 }
                 int[] origNum = new int[sessionArray.Count()];
                 for (int i = 0; i < sessionArray.Count(); i++)

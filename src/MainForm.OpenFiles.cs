@@ -65,7 +65,7 @@ namespace I0R700Link
                             string[] memo = var.Split(',');
                             string[] memo2 = var2.Split(',');
 
-                            if (memo2.Length > 12)
+                            if (memo2.Length > MEMO_INF.COMMA_CNT)
                             {
                                 string sessionWork = null;
 
@@ -73,23 +73,23 @@ namespace I0R700Link
 
 
                                 double work = 0;
-                                if (Double.TryParse(memo2[2], out work))
+                                if (Double.TryParse(memo2[MEMO_INF.Io_COLUMN], out work))
                                 {
                                     sessionArray[i].Io = work;
                                 }
-                                if (Double.TryParse(memo2[1], out work))
+                                if (Double.TryParse(memo2[MEMO_INF.Ior_COLUMN], out work))
                                 {
                                     sessionArray[i].Ior = work;
                                 }
-                                if (Double.TryParse(memo2[3], out work))
+                                if (Double.TryParse(memo2[MEMO_INF.Va_COLUMN], out work))
                                 {
                                     sessionArray[i].Va = work;
                                 }
-                                if (Double.TryParse(memo2[4], out work))
+                                if (Double.TryParse(memo2[MEMO_INF.R_COLUMN], out work))
                                 {
                                     sessionArray[i].R = work;
                                 }
-                                if (Double.TryParse(memo2[5], out work))
+                                if (Double.TryParse(memo2[MEMO_INF.Rmin_COLUMN], out work))
                                 {
                                     sessionArray[i].Rm = work;
                                 }
@@ -120,7 +120,7 @@ namespace I0R700Link
                                     sessionWork = memo[1].Replace("Session:", "");
                                 }
                                 int workInt = 0;
-                                if (Int32.TryParse(memo2[12], out workInt))
+                                if (Int32.TryParse(memo2[MEMO_INF.Freq_COLUMN], out workInt))
                                 {
                                     sessionArray[i].freq = workInt;
                                 }
@@ -141,13 +141,13 @@ namespace I0R700Link
                                     }
                                     var = sr2.ReadLine();
                                     string[] memo3 = var.Split(',');
-                                    if ((memo3.Length > 6) && (memo3[0].IndexOf("START:") == 0))
+                                    if ((memo3.Length > Session.CT_COLUMN) && (memo3[0].IndexOf("START:") == 0))
                                     {
-                                        sessionWork = memo3[3].Replace("Endless:", "");
+                                        sessionWork = memo3[Session.ENDLESS_COLUMN].Replace("Endless:", "");
                                         if (Int32.TryParse(sessionWork, out workInt))
                                         {
                                             sessionArray[i].recMode = workInt;
-                                            sessionWork = memo3[2].Replace("Event:", "");                //更に「Event:」の文字情報を省く
+                                            sessionWork = memo3[Session.EVENT_COLUMN].Replace("Event:", "");                //更に「Event:」の文字情報を省く
                                             if (Int32.TryParse(sessionWork, out workInt))                    //変換が成功したら
                                             {
                                                 if (workInt == 0 || workInt == 1)                            //数値限定、他はエラー
@@ -156,26 +156,26 @@ namespace I0R700Link
                                                 }
 
 
-                                                sessionWork = memo3[1].Replace("Interval:", "");
+                                                sessionWork = memo3[Session.INTERVAL_COLUMN].Replace("Interval:", "");
                                                 if (Int32.TryParse(sessionWork, out workInt))
                                                 {
                                                     sessionArray[i].recInterval = workInt;
-                                                    sessionWork = memo3[4].Replace("Range:", "");
+                                                    sessionWork = memo3[Session.RANGE_COLUMN].Replace("Range:", "");
                                                     if (Int32.TryParse(sessionWork, out workInt))
                                                     {
-                                                        if (workInt >= 0 && workInt <= 5)
+                                                        if (workInt >= RANGE.MIN_VALUE && workInt <= RANGE.MAX_VALUE)
                                                         {
                                                             sessionArray[i].range = workInt;
-                                                            sessionWork = memo3[5].Replace("Avg:", "");
+                                                            sessionWork = memo3[Session.AVG_COLUMN].Replace("Avg:", "");
                                                             if (Int32.TryParse(sessionWork, out workInt))
                                                             {
-                                                                if (workInt >= 0 && workInt <= 4)
+                                                                if (workInt >= AVG.MIN_VALUE && workInt <= AVG.MAX_VALUE)
                                                                 {
                                                                     sessionArray[i].avgLevel = workInt;
-                                                                    sessionWork = memo3[6].Replace("CT:", "");
+                                                                    sessionWork = memo3[Session.CT_COLUMN].Replace("CT:", "");
                                                                     if (Int32.TryParse(sessionWork, out workInt))
                                                                     {
-                                                                        if (workInt >= 0 && workInt <= 3)
+                                                                        if (workInt >= CT_INF.MIN_VALUE && workInt <= CT_INF.MAX_VALUE)
                                                                         {
                                                                             sessionArray[i].CTInf = workInt;
                                                                             sessionArray[i].inValid = false;
@@ -196,14 +196,14 @@ namespace I0R700Link
 
                                     if (!(sessionArray[i].inValid))
                                     {
-                                        if (memo3.Length > 7)
+                                        if (memo3.Length > Session.MEAS_MODE_COLUMN)
                                         {
-                                            memo3[7] = memo3[7].Trim();
+                                            memo3[Session.MEAS_MODE_COLUMN] = memo3[Session.MEAS_MODE_COLUMN].Trim();
 
                                             // 三相直接測定4種の対応
-                                            memo3[7] = memo3[7].Replace("  ", "-");
-                                            sessionArray[i].measMode = memo3[7];
-                                            switch (memo3[7])
+                                            memo3[Session.MEAS_MODE_COLUMN] = memo3[Session.MEAS_MODE_COLUMN].Replace("  ", "-");
+                                            sessionArray[i].measMode = memo3[Session.MEAS_MODE_COLUMN];
+                                            switch (memo3[Session.MEAS_MODE_COLUMN])
                                             {
                                                 // 非UVWモード
                                                 case "1P-I0R":
@@ -214,7 +214,7 @@ namespace I0R700Link
                                                     labelRmu.Text = "";
                                                     labelRmv.Text = "";
                                                     labelRmw.Text = "";
-                                                    sessionArray[i].measUnit = 0;
+                                                    sessionArray[i].measUnit = MEAS_MODE_UNIT.NONE;
                                                     break;
 
                                                 // I0R単位モード
@@ -225,7 +225,7 @@ namespace I0R700Link
                                                     labelRmu.Text = "VrS:";
                                                     labelRmv.Text = "VsT:";
                                                     labelRmw.Text = "VtR:";
-                                                    sessionArray[i].measUnit = 1;
+                                                    sessionArray[i].measUnit = MEAS_MODE_UNIT.VOLT;
                                                     break;
 
                                                 // モータ抵抗単位モード
@@ -234,14 +234,14 @@ namespace I0R700Link
                                                     labelRmu.Text = "Rmu:";
                                                     labelRmv.Text = "Rmv:";
                                                     labelRmw.Text = "Rmw:";
-                                                    sessionArray[i].measUnit = 2;
+                                                    sessionArray[i].measUnit = MEAS_MODE_UNIT.OHM;
                                                     break;
 
                                                 default:
                                                     labelRmu.Text = "";
                                                     labelRmv.Text = "";
                                                     labelRmw.Text = "";
-                                                    sessionArray[i].measUnit = 0;
+                                                    sessionArray[i].measUnit = MEAS_MODE_UNIT.NONE;
                                                     break;
                                             }
                                         }
@@ -341,7 +341,7 @@ namespace I0R700Link
                             string text;
                             // データ項目行
                             creatingDataGridView = true;
-                            for (int j = 0; j < 4; j++)
+                            for (int j = 0; j < FILE_HEADER.ROW_LENGTH; j++)
                             {
                                 text = fileStream.ReadLine();
                             }
@@ -554,25 +554,25 @@ namespace I0R700Link
 
                             dataGridSession.Rows.AddRange(new DataGridViewRow());
                             int sessionRow = dataGridSession.Rows.Count - 1;
-                            dataGridSession.Rows[sessionRow].Cells[2].Value = sessionArray[i].maxTime;
-                            dataGridSession.Rows[sessionRow].Cells[3].Value = sessionArray[i].Ior;
-                            dataGridSession.Rows[sessionRow].Cells[4].Value = sessionArray[i].Io;
-                            dataGridSession.Rows[sessionRow].Cells[5].Value = sessionArray[i].Va;
-                            dataGridSession.Rows[sessionRow].Cells[6].Value = sessionArray[i].R;
-                            dataGridSession.Rows[sessionRow].Cells[7].Value = sessionArray[i].freq;
-                            dataGridSession.Rows[sessionRow].Cells[8].Value = sessionArray[i].lineCount;
+                            dataGridSession.Rows[sessionRow].Cells[Session.DATE_COL].Value = sessionArray[i].maxTime;
+                            dataGridSession.Rows[sessionRow].Cells[Session.Ior_COL].Value = sessionArray[i].Ior;
+                            dataGridSession.Rows[sessionRow].Cells[Session.Io_COL].Value = sessionArray[i].Io;
+                            dataGridSession.Rows[sessionRow].Cells[Session.Va_COL].Value = sessionArray[i].Va;
+                            dataGridSession.Rows[sessionRow].Cells[Session.R_COL].Value = sessionArray[i].R;
+                            dataGridSession.Rows[sessionRow].Cells[Session.FREQ_COL].Value = sessionArray[i].freq;
+                            dataGridSession.Rows[sessionRow].Cells[Session.NUM_COL].Value = sessionArray[i].lineCount;
                             string unitWork = Path.GetFileName(path);
                             unitWork = Path.GetFileNameWithoutExtension(unitWork);  //拡張子「.csv」を削除
 
                             sessionArray[i].unitName = unitWork;
-                            dataGridSession.Rows[sessionRow].Cells[1].Value = unitWork;
+                            dataGridSession.Rows[sessionRow].Cells[Session.NAME_COL].Value = unitWork;
                             if (sessionArray[i].sessionNum == 0)
                             {
-                                dataGridSession.Rows[sessionRow].Cells[0].Value = null;
+                                dataGridSession.Rows[sessionRow].Cells[Session.SESS_COL].Value = null;
                             }
                             else
                             {
-                                dataGridSession.Rows[sessionRow].Cells[0].Value = sessionArray[i].sessionNum.ToString("000");
+                                dataGridSession.Rows[sessionRow].Cells[Session.SESS_COL].Value = sessionArray[i].sessionNum.ToString("000");
                             }
 
                             if (ValidDataRow != 0)  //2012.11.29

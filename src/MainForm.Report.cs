@@ -111,7 +111,7 @@ namespace I0R700Link
                         string[] columns = lines[row].Split(',');
                         // Only data lines (from the fifth line on) with exactly two fields are
                         // checked for an error record; header lines are copied unchanged.
-                        if (columns.Length == 2 && row >= 4)
+                        if (columns.Length == 2 && row >= INF_LINE_NUM.DATA)
                         {
                             string value = columns[1].TrimStart();
                             // A value starting with 'E' is an error code; it is moved to column N
@@ -130,7 +130,7 @@ namespace I0R700Link
                         }
                         for (int col = 0; col < 14 && col < columns.Length; col++)
                         {
-                            if (columns[col] != null && row >= 4 && col > 0 && columns[col].Length > 0)
+                            if (columns[col] != null && row >= INF_LINE_NUM.DATA && col > 0 && columns[col].Length > 0)
                             {
                                 // An over-range reading becomes "#N/A" so Excel charts leave a gap
                                 // rather than plotting text as zero.
@@ -252,8 +252,8 @@ namespace I0R700Link
                     Marshal.ReleaseComObject(tableRange);
 
                     // Data rows start below the file header
-                    startIndex += 5;
-                    endIndex += 5;
+                    startIndex += EXCEL_POS.VLAUE_ROW;
+                    endIndex += EXCEL_POS.VLAUE_ROW;
                     string startRow = startIndex.ToString();
                     string endRow = endIndex.ToString();
                     string thirdColumn = null;
@@ -305,7 +305,7 @@ namespace I0R700Link
                         }
                         // Point index 0 maps to sheet row 5 because the first four file lines are
                         // header, so point i sits on row i + 5.
-                        string maxRow = (maxIndex + 5).ToString();
+                        string maxRow = (maxIndex + EXCEL_POS.VLAUE_ROW).ToString();
 
                         Excel.Range maxRange = reportSheet.Range["B38", "D38"];
                         maxRange.Formula = dataSheet.Range["A" + maxRow, "C" + maxRow].Formula;

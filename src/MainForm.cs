@@ -232,16 +232,16 @@ namespace I0R700Link
             {
                 // Column 1 holds the device name and keeps its default alignment; all other
                 // columns are centred.
-                if (i != 1)
+                if (i != Session.NAME_COL)
                     dataGridSession.Columns[i].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 dataGridSession.Columns[i].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
             }
-            dataGridSession.Columns[3].DefaultCellStyle.Format = "0.000";
-            dataGridSession.Columns[4].DefaultCellStyle.Format = "0.000";
-            dataGridSession.Columns[5].DefaultCellStyle.Format = "0.0";
-            dataGridSession.Columns[6].DefaultCellStyle.Format = "0.00";
-            dataGridSession.Columns[0].DefaultCellStyle.Format = "000";
-            dataGridSession.Columns[7].DefaultCellStyle.Format = "0";
+            dataGridSession.Columns[Session.Ior_COL].DefaultCellStyle.Format = "0.000";
+            dataGridSession.Columns[Session.Io_COL].DefaultCellStyle.Format = "0.000";
+            dataGridSession.Columns[Session.Va_COL].DefaultCellStyle.Format = "0.0";
+            dataGridSession.Columns[Session.R_COL].DefaultCellStyle.Format = "0.00";
+            dataGridSession.Columns[Session.SESS_COL].DefaultCellStyle.Format = "000";
+            dataGridSession.Columns[Session.FREQ_COL].DefaultCellStyle.Format = "0";
 
             FormsInfo.Instance.MainForm = this;
             pictureBoxConnect.Visible = false;
@@ -321,16 +321,16 @@ namespace I0R700Link
             label20.Text = ResourceMng.Instance.resMgr.GetString("CTInformation");
             
 
-            this.dataGridSession.Columns[2].HeaderText = ResourceMng.Instance.resMgr.GetString("MemoDate");
-            this.dataGridSession.Columns[3].HeaderText = ResourceMng.Instance.resMgr.GetString("Ior");
-            this.dataGridSession.Columns[4].HeaderText = ResourceMng.Instance.resMgr.GetString("Io");
-            this.dataGridSession.Columns[5].HeaderText = ResourceMng.Instance.resMgr.GetString("Va");
-            this.dataGridSession.Columns[6].HeaderText = ResourceMng.Instance.resMgr.GetString("R");
-            this.dataGridSession.Columns[8].HeaderText = ResourceMng.Instance.resMgr.GetString("DataCount");
+            this.dataGridSession.Columns[Session.DATE_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("MemoDate");
+            this.dataGridSession.Columns[Session.Ior_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("Ior");
+            this.dataGridSession.Columns[Session.Io_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("Io");
+            this.dataGridSession.Columns[Session.Va_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("Va");
+            this.dataGridSession.Columns[Session.R_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("R");
+            this.dataGridSession.Columns[Session.NUM_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("DataCount");
 
-            this.dataGridSession.Columns[1].HeaderText = ResourceMng.Instance.resMgr.GetString("DeviceName");
-            this.dataGridSession.Columns[0].HeaderText = ResourceMng.Instance.resMgr.GetString("SessionNum");
-            this.dataGridSession.Columns[7].HeaderText = ResourceMng.Instance.resMgr.GetString("Frequency");
+            this.dataGridSession.Columns[Session.NAME_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("DeviceName");
+            this.dataGridSession.Columns[Session.SESS_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("SessionNum");
+            this.dataGridSession.Columns[Session.FREQ_COL].HeaderText = ResourceMng.Instance.resMgr.GetString("Frequency");
 
             this.dataGridDataList.Columns[0].HeaderText = ResourceMng.Instance.resMgr.GetString("No");
             this.dataGridDataList.Columns[1].HeaderText = ResourceMng.Instance.resMgr.GetString("RecordingDate");
@@ -377,14 +377,14 @@ namespace I0R700Link
             int SC;
             switch (m.Msg)
             {
-                case 0x0112: //WM_SYSCOMMAND
+                case WINDOWS_DEF.WM_SYSCOMMAND:
                     // The low four bits of the system command word are reserved for system use, so
                     // they are masked off before comparing; for example 0xF062 & 0xFFF0 gives
                     // 0xF060, which is SC_CLOSE.
-                    SC = m.WParam.ToInt32() & 0xfff0;
+                    SC = m.WParam.ToInt32() & WINDOWS_DEF.SC_MASK;
                     switch (SC)
                     {
-                        case 0xF060: //SC_CLOSE
+                        case WINDOWS_DEF.SC_CLOSE:
                             exitApplication();
                             // Returning without calling the base procedure means the default close
                             // never happens here; the window only goes away if the exit routine
@@ -443,7 +443,7 @@ namespace I0R700Link
             // Only the first nine entries of the device array are examined, so the caller must
             // pass at least nine entries or the indexing throws.
             bool bIsInUse = false;
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < SYS_DEF.DEV_MAX; i++)
             {
                 // A serial number of zero or below marks an empty slot and is skipped.
                 if (deviceArray[i].serialNumber > 0)
@@ -451,7 +451,7 @@ namespace I0R700Link
                     bool bIsEnableDeivace = false;
                     // The inner loop never uses j, so it gives the same answer as a single
                     // comparison with the serial number of the device the screen is using.
-                    for (int j = 0; j < 9; j++)
+                    for (int j = 0; j < SYS_DEF.DEV_MAX; j++)
                     {
                         if (deviceArray[i].serialNumber == DeviceInfoMng.Instance.UiDevInfo.serialNumber)
                         {
