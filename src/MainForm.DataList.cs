@@ -147,9 +147,9 @@ namespace I0R700Link
                     // In subDataArray, -1.0 means no value (the label stays blank after
                     // clearSelectDataDisp) and -2.0 means over range, shown as "OL". The same rule
                     // applies to every field below.
-                    if (subDataArray[rowIndex].R != -1.0)
+                    if (subDataArray[rowIndex].R != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].R == -2.0)
+                        if (subDataArray[rowIndex].R == VAL_3RD.OL_DATA)
                         {
                             labelR.Text = "OL";
                         }
@@ -162,10 +162,10 @@ namespace I0R700Link
                     // MOhm with two decimals, and 0 or any other value leaves those labels blank.
                     switch (sessionArray[id].measUnit)
                     {
-                        case 1:
-                            if (subDataArray[rowIndex].Rmu != -1.0)
+                        case MEAS_MODE_UNIT.VOLT:
+                            if (subDataArray[rowIndex].Rmu != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmu == -2.0)
+                                if (subDataArray[rowIndex].Rmu == VAL_3RD.OL_DATA)
                                 {
                                     labelRu.Text = "OL";
                                 }
@@ -174,9 +174,9 @@ namespace I0R700Link
                                     labelRu.Text = subDataArray[rowIndex].Rmu.ToString("0.0") + "V";
                                 }
                             }
-                            if (subDataArray[rowIndex].Rmv != -1.0)
+                            if (subDataArray[rowIndex].Rmv != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmv == -2.0)
+                                if (subDataArray[rowIndex].Rmv == VAL_3RD.OL_DATA)
                                 {
                                     labelRv.Text = "OL";
                                 }
@@ -185,9 +185,9 @@ namespace I0R700Link
                                     labelRv.Text = subDataArray[rowIndex].Rmv.ToString("0.0") + "V";
                                 }
                             }
-                            if (subDataArray[rowIndex].Rmw != -1.0)
+                            if (subDataArray[rowIndex].Rmw != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmw == -2.0)
+                                if (subDataArray[rowIndex].Rmw == VAL_3RD.OL_DATA)
                                 {
                                     labelRw.Text = "OL";
                                 }
@@ -198,10 +198,10 @@ namespace I0R700Link
                             }
                             break;
 
-                        case 2:
-                            if (subDataArray[rowIndex].Rmu != -1.0)
+                        case MEAS_MODE_UNIT.OHM:
+                            if (subDataArray[rowIndex].Rmu != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmu == -2.0)
+                                if (subDataArray[rowIndex].Rmu == VAL_3RD.OL_DATA)
                                 {
                                     labelRu.Text = "OL";
                                 }
@@ -210,9 +210,9 @@ namespace I0R700Link
                                     labelRu.Text = subDataArray[rowIndex].Rmu.ToString("0.00") + "MOhm";
                                 }
                             }
-                            if (subDataArray[rowIndex].Rmv != -1.0)
+                            if (subDataArray[rowIndex].Rmv != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmv == -2.0)
+                                if (subDataArray[rowIndex].Rmv == VAL_3RD.OL_DATA)
                                 {
                                     labelRv.Text = "OL";
                                 }
@@ -221,9 +221,9 @@ namespace I0R700Link
                                     labelRv.Text = subDataArray[rowIndex].Rmv.ToString("0.00") + "MOhm";
                                 }
                             }
-                            if (subDataArray[rowIndex].Rmw != -1.0)
+                            if (subDataArray[rowIndex].Rmw != VAL_3RD.NONE_DATA)
                             {
-                                if (subDataArray[rowIndex].Rmw == -2.0)
+                                if (subDataArray[rowIndex].Rmw == VAL_3RD.OL_DATA)
                                 {
                                     labelRw.Text = "OL";
                                 }
@@ -234,14 +234,14 @@ namespace I0R700Link
                             }
                             break;
 
-                        case 0:
+                        case MEAS_MODE_UNIT.NONE:
                         default:
                             break;
                     }
 
-                    if (subDataArray[rowIndex].Vr != -1.0)
+                    if (subDataArray[rowIndex].Vr != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].Vr == -2.0)
+                        if (subDataArray[rowIndex].Vr == VAL_3RD.OL_DATA)
                         {
                             labelVr.Text = "OL";
                         }
@@ -250,9 +250,9 @@ namespace I0R700Link
                             labelVr.Text = subDataArray[rowIndex].Vr.ToString("0.0") + "V";
                         }
                     }
-                    if (subDataArray[rowIndex].Vs != -1.0)
+                    if (subDataArray[rowIndex].Vs != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].Vs == -2.0)
+                        if (subDataArray[rowIndex].Vs == VAL_3RD.OL_DATA)
                         {
                             labelVs.Text = "OL";
                         }
@@ -261,9 +261,9 @@ namespace I0R700Link
                             labelVs.Text = subDataArray[rowIndex].Vs.ToString("0.0") + "V";
                         }
                     }
-                    if (subDataArray[rowIndex].Vt != -1.0)
+                    if (subDataArray[rowIndex].Vt != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].Vt == -2.0)
+                        if (subDataArray[rowIndex].Vt == VAL_3RD.OL_DATA)
                         {
                             labelVt.Text = "OL";
                         }
@@ -272,9 +272,9 @@ namespace I0R700Link
                             labelVt.Text = subDataArray[rowIndex].Vt.ToString("0.0") + "V";
                         }
                     }
-                    if (subDataArray[rowIndex].theta != -1.0)
+                    if (subDataArray[rowIndex].theta != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].theta == -2.0)
+                        if (subDataArray[rowIndex].theta == VAL_3RD.OL_DATA)
                         {
                             labelTheta.Text = "OL";
                         }
@@ -283,9 +283,9 @@ namespace I0R700Link
                             labelTheta.Text = subDataArray[rowIndex].theta.ToString("0.0") + "°";
                         }
                     }
-                    if (subDataArray[rowIndex].Va != -1.0)
+                    if (subDataArray[rowIndex].Va != VAL_3RD.NONE_DATA)
                     {
-                        if (subDataArray[rowIndex].Va == -2.0)
+                        if (subDataArray[rowIndex].Va == VAL_3RD.OL_DATA)
                         {
                             labelVa.Text = "OL";
                         }

@@ -20,7 +20,7 @@ namespace I0R700Link
             if (MeasureState.Instance.State == 5)
             {
                 rcvWaitCounter++;
-                if (8 < rcvWaitCounter)
+                if (SYS_DEF.RCV_TIME_OUT < rcvWaitCounter)
                 {
                     // State goes back to 1 and the counter is reset before the modal box is shown,
                     // so ticks that fire while the box is open do not raise the timeout again.
@@ -43,7 +43,7 @@ namespace I0R700Link
             else if (MeasureState.Instance.State == 6)
             {
                 rcvWaitCounter++;
-                if (8 < rcvWaitCounter)
+                if (SYS_DEF.RCV_TIME_OUT < rcvWaitCounter)
                 {
                     MeasureState.Instance.State = 1;
                     rcvWaitCounter = 0;
@@ -69,7 +69,7 @@ namespace I0R700Link
             USToolStripMenuItem.Checked = false;
             // The language is saved first so that setResourceManager loads the chosen culture
             // before setTexts reads any strings.
-            SettingData.Instance.Language = 1;
+            SettingData.Instance.Language = LANGUAGE.JAPANESE;
             SettingData.SaveToXmlFile();
             ResourceMng.Instance.setResourceManager();
             setTexts();
@@ -86,7 +86,7 @@ namespace I0R700Link
         {
             JpnToolStripMenuItem.Checked = false;
             USToolStripMenuItem.Checked = true;
-            SettingData.Instance.Language = 2;
+            SettingData.Instance.Language = LANGUAGE.ENGLISH;
             SettingData.SaveToXmlFile();
             ResourceMng.Instance.setResourceManager();
             setTexts();
@@ -141,8 +141,8 @@ namespace I0R700Link
 
             // The bounds are reset before the loop because the previous selection's range does not
             // apply to the newly chosen quantity.
-            sessionArray[currentIdx].min3Val = -1;
-            sessionArray[currentIdx].max3Val = -1;
+            sessionArray[currentIdx].min3Val = VAL_3RD.NONE_DATA;
+            sessionArray[currentIdx].max3Val = VAL_3RD.NONE_DATA;
 
             // Redraw stays suspended during the per-row updates and is resumed only after the
             // loop, so the grid and chart repaint once instead of once per row.
@@ -153,7 +153,7 @@ namespace I0R700Link
             // subDataArray hold at least that many entries in the same order.
             for (int i = 0; i < sessionArray[currentIdx].lineCount; i++)
             {
-                double selValue = -1;
+                double selValue = VAL_3RD.NONE_DATA;
                 bool cellIsNotNumeric = false;
                 //各データ列に'E'が含まれているかチェックする。
                 if (dataGridDataList.Rows[i].Cells[2].Value.GetType() == typeof(System.String))
@@ -209,7 +209,7 @@ namespace I0R700Link
                 // -1 means no value for this row and -2 means overload: either way the chart gets
                 // an empty point, so every row still adds exactly one point and the indices of
                 // Series[2] stay aligned with the grid rows.
-                if (selValue != -1 && selValue != -2)
+                if (selValue != VAL_3RD.NONE_DATA && selValue != VAL_3RD.OL_DATA)
                 {
                     dataGridDataList.Rows[i].Cells[4].Value = selValue;
                     DataPoint dp = new DataPoint();
@@ -221,7 +221,7 @@ namespace I0R700Link
                     DataPoint dp = new DataPoint();
                     dp.IsEmpty = true;
                     chart1.Series[2].Points.Add(dp);
-                    if (selValue == -2)
+                    if (selValue == VAL_3RD.OL_DATA)
                     {
                         dataGridDataList.Rows[i].Cells[4].Value = "OL";
                     }
@@ -241,7 +241,7 @@ namespace I0R700Link
                 }
                 else
                 {
-                    if (sessionArray[currentIdx].max3Val == -1 && selValue != -1)
+                    if (sessionArray[currentIdx].max3Val == VAL_3RD.NONE_DATA && selValue != VAL_3RD.NONE_DATA)
                     {
                         sessionArray[currentIdx].max3Val = selValue;
                     }
@@ -250,11 +250,11 @@ namespace I0R700Link
                         sessionArray[currentIdx].max3Val = selValue;
                     }
 
-                    if ((sessionArray[currentIdx].min3Val == -1 || sessionArray[currentIdx].min3Val == -2) && selValue != -1 && selValue != -2)
+                    if ((sessionArray[currentIdx].min3Val == VAL_3RD.NONE_DATA || sessionArray[currentIdx].min3Val == VAL_3RD.OL_DATA) && selValue != VAL_3RD.NONE_DATA && selValue != VAL_3RD.OL_DATA)
                     {
                         sessionArray[currentIdx].min3Val = selValue;
                     }
-                    else if (sessionArray[currentIdx].min3Val > selValue && selValue != -1 && selValue != -2)
+                    else if (sessionArray[currentIdx].min3Val > selValue && selValue != VAL_3RD.NONE_DATA && selValue != VAL_3RD.OL_DATA)
                     {
                         sessionArray[currentIdx].min3Val = selValue;
                     }

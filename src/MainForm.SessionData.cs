@@ -128,7 +128,7 @@ namespace I0R700Link
                     pForm.Show();
 
                     // read header ignore
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < FILE_HEADER.ROW_LENGTH; i++)
                     {
                         // The first four lines are a header and are skipped without checking their
                         // content.
@@ -241,7 +241,7 @@ namespace I0R700Link
                                             // means the field was absent or not numeric. Any real
                                             // reading is stored as is, so the combo checks below
                                             // treat only -1 as missing.
-                                            subDataArray[count - 1].R = -2;
+                                            subDataArray[count - 1].R = VAL_3RD.OL_DATA;
                                         }
                                         else if (double.TryParse(str3, out value3))
                                         {
@@ -252,7 +252,7 @@ namespace I0R700Link
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].R = -1;
+                                            subDataArray[count - 1].R = VAL_3RD.NONE_DATA;
                                         }
 
 
@@ -266,11 +266,11 @@ namespace I0R700Link
                                         }
                                         else if (values[5].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Rmu = -2;
+                                            subDataArray[count - 1].Rmu = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Rmu = -1;
+                                            subDataArray[count - 1].Rmu = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[6], out value))
@@ -279,11 +279,11 @@ namespace I0R700Link
                                         }
                                         else if (values[6].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Rmv = -2;
+                                            subDataArray[count - 1].Rmv = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Rmv = -1;
+                                            subDataArray[count - 1].Rmv = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[7], out value))
@@ -292,11 +292,11 @@ namespace I0R700Link
                                         }
                                         else if (values[7].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Rmw = -2;
+                                            subDataArray[count - 1].Rmw = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Rmw = -1;
+                                            subDataArray[count - 1].Rmw = VAL_3RD.NONE_DATA;
                                         }
 
                                         //$.3 V2.2.1 3D-I0R対応
@@ -306,11 +306,11 @@ namespace I0R700Link
                                         }
                                         else if (values[8].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Vr = -2;
+                                            subDataArray[count - 1].Vr = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Vr = -1;
+                                            subDataArray[count - 1].Vr = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[9], out value))
@@ -319,11 +319,11 @@ namespace I0R700Link
                                         }
                                         else if (values[9].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Vs = -2;
+                                            subDataArray[count - 1].Vs = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Vs = -1;
+                                            subDataArray[count - 1].Vs = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[10], out value))
@@ -332,11 +332,11 @@ namespace I0R700Link
                                         }
                                         else if (values[10].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Vt = -2;
+                                            subDataArray[count - 1].Vt = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Vt = -1;
+                                            subDataArray[count - 1].Vt = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[11], out value))
@@ -345,11 +345,11 @@ namespace I0R700Link
                                         }
                                         else if (values[11].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].theta = -2;
+                                            subDataArray[count - 1].theta = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].theta = -1;
+                                            subDataArray[count - 1].theta = VAL_3RD.NONE_DATA;
                                         }
 
                                         if (Double.TryParse(values[3], out value))
@@ -358,11 +358,11 @@ namespace I0R700Link
                                         }
                                         else if (values[3].IndexOf("OL") >= 0)
                                         {
-                                            subDataArray[count - 1].Va = -2;
+                                            subDataArray[count - 1].Va = VAL_3RD.OL_DATA;
                                         }
                                         else
                                         {
-                                            subDataArray[count - 1].Va = -1;
+                                            subDataArray[count - 1].Va = VAL_3RD.NONE_DATA;
                                         }
 
                                     }
@@ -371,16 +371,16 @@ namespace I0R700Link
                                         // An overflow row has no secondary values, so every field
                                         // is set to -1. This keeps the row from making a combo
                                         // entry appear on its own.
-                                        subDataArray[count - 1].R = -1;
-                                        subDataArray[count - 1].Rmu = -1;
-                                        subDataArray[count - 1].Rmv = -1;
-                                        subDataArray[count - 1].Rmw = -1;
+                                        subDataArray[count - 1].R = VAL_3RD.NONE_DATA;
+                                        subDataArray[count - 1].Rmu = VAL_3RD.NONE_DATA;
+                                        subDataArray[count - 1].Rmv = VAL_3RD.NONE_DATA;
+                                        subDataArray[count - 1].Rmw = VAL_3RD.NONE_DATA;
 
-                                        subDataArray[count - 1].theta = -1; //$.3 V2.2.1 3D-I0R対応
-                                        subDataArray[count - 1].Va = -1;    //$.3 V2.2.1 3D-I0R対応
-                                        subDataArray[count - 1].Vr = -1;    //$.3 V2.2.1 3D-I0R対応
-                                        subDataArray[count - 1].Vs = -1;    //$.3 V2.2.1 3D-I0R対応
-                                        subDataArray[count - 1].Vt = -1;    //$.3 V2.2.1 3D-I0R対応
+                                        subDataArray[count - 1].theta = VAL_3RD.NONE_DATA; //$.3 V2.2.1 3D-I0R対応
+                                        subDataArray[count - 1].Va = VAL_3RD.NONE_DATA;    //$.3 V2.2.1 3D-I0R対応
+                                        subDataArray[count - 1].Vr = VAL_3RD.NONE_DATA;    //$.3 V2.2.1 3D-I0R対応
+                                        subDataArray[count - 1].Vs = VAL_3RD.NONE_DATA;    //$.3 V2.2.1 3D-I0R対応
+                                        subDataArray[count - 1].Vt = VAL_3RD.NONE_DATA;    //$.3 V2.2.1 3D-I0R対応
 
                                         // NrModeの場合はグラフに非表示データをセット
                                         chart1.Series[1].Points.Add(wkPoint);
@@ -581,7 +581,7 @@ namespace I0R700Link
                     // value other than -1. OL (-2) counts as present.
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].R != -1)
+                        if (subDataArray[check_R].R != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("R/MOhm");
                             break;
@@ -591,7 +591,7 @@ namespace I0R700Link
                     // Comboに強制追加
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].Vr != -1)
+                        if (subDataArray[check_R].Vr != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("Vr/V");
                             break;
@@ -599,7 +599,7 @@ namespace I0R700Link
                     }
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].Vs != -1)
+                        if (subDataArray[check_R].Vs != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("Vs/V");
                             break;
@@ -607,7 +607,7 @@ namespace I0R700Link
                     }
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].Vt != -1)
+                        if (subDataArray[check_R].Vt != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("Vt/V");
                             break;
@@ -616,7 +616,7 @@ namespace I0R700Link
 
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].theta != -1)
+                        if (subDataArray[check_R].theta != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("Theta");
                             break;
@@ -624,7 +624,7 @@ namespace I0R700Link
                     }
                     for (int check_R = 0; check_R < subDataArray.Length; check_R++)
                     {
-                        if (subDataArray[check_R].Va != -1)
+                        if (subDataArray[check_R].Va != VAL_3RD.NONE_DATA)
                         {
                             comboBoxSelData.Items.Add("Va");
                             break;
@@ -679,7 +679,7 @@ namespace I0R700Link
 
                         // This accepts lines with up to 13 fields. Longer lines are skipped
                         // without advancing rowIndex.
-                        if (values.Length - 1 <= 12)
+                        if (values.Length - 1 <= MEMO_INF.COMMA_CNT)
                         {
                             string subStr = values[0];
                             double value = 0;
@@ -890,7 +890,7 @@ namespace I0R700Link
             // second, one byte each. For example, 2025-03-07 14:05:09 is sent as 03 19 03 07 0E 05
             // 09.
             byte[] send = new byte[7];
-            send[0] = 0x03;
+            send[0] = Data.PC_TO_DEV_DATE_INF;
             DateTime now = DateTime.Now;
             int year = (now.Year - 2000);
             send[1] = (byte)year;
@@ -929,7 +929,7 @@ namespace I0R700Link
         {
             // Command byte 0x01 asks the meter to start a transfer.
             byte[] send = new byte[1];
-            send[0] = 0x01;
+            send[0] = Data.PC_TO_DEV_REQ_SEND;
             sendHidData(send, DeviceInfoMng.Instance.UiDevInfo.handle);
         }
         // ACK
@@ -937,7 +937,7 @@ namespace I0R700Link
         {
             byte[] send = new byte[1];
             // Command byte 0x02 acknowledges a received transfer.
-            send[0] = 0x02;
+            send[0] = Data.PC_TO_DEV_REV_END;
             sendHidData(send, DeviceInfoMng.Instance.UiDevInfo.handle);
         }
 
@@ -946,7 +946,7 @@ namespace I0R700Link
         {
             byte[] send = new byte[1];
             // Command byte 0x12 reports a failed transfer.
-            send[0] = 0x12;
+            send[0] = Data.PC_TO_DEV_REV_FAIL;
             sendHidData(send, DeviceInfoMng.Instance.UiDevInfo.handle);
         }
         // HIDデータ送信処理
@@ -958,7 +958,7 @@ namespace I0R700Link
             lock (syncObject)
             {
                 // A handle of -1 means no open device, and the packet is dropped without notice.
-                if (handle == new IntPtr(-1)) //$.T. V1.0.2 メッセージボックスerror
+                if (handle == (IntPtr)InvalidCode.INVALID_HANDLE_VALUE) //$.T. V1.0.2 メッセージボックスerror
                 {
                     return;
                 }
