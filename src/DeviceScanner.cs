@@ -203,7 +203,7 @@ namespace I0R700Link
                     // When nothing changed, handles of every device except the selected one are
                     // closed, so only the selected device keeps an open handle.
                     if ((retDevInfo[i].handle != (IntPtr)InvalidCode.INVALID_HANDLE_VALUE)
-                        && ((IntPtr)retDevInfo[i].handle != DeviceInfoMng.Instance.UiDevInfo.handle))
+                        && (retDevInfo[i].handle != DeviceInfoMng.Instance.UiDevInfo.handle))
                     {
                         DeviceInfoMng.closeHandle(retDevInfo[i]);
                         retDevInfo[i].devicePathname = null;

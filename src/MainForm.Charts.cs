@@ -23,7 +23,7 @@ namespace I0R700Link
         private void updateChartData(ref int chartStartRow, ref int chartEndRow, ref DateTime chartStartDate, ref DateTime chartEndDate, ref int chartDataCnt, int sNum, int maxRow, int dayCount, int intervalCnt)
         {
             chartStartRow = chartEndRow + 1;
-            chartStartDate = chartStartDate.AddDays((double)dayCount);
+            chartStartDate = chartStartDate.AddDays(dayCount);
             // If more than one full chunk of rows remains, the chunk covers dayCount days and
             // intervalCnt rows. Otherwise it is the last chunk and ends at the session's own end
             // date.
@@ -31,8 +31,8 @@ namespace I0R700Link
             {
                 // The end date is one record interval before the next chunk's start. For example,
                 // with dayCount 1 and a 60 s interval, a chunk starting at 00:00 ends at 23:59.
-                chartEndDate = chartStartDate.AddDays((double)dayCount);
-                chartEndDate = chartEndDate.AddSeconds((double)(-(double)intervalToSecArray[sessionArray[sNum].recInterval]));
+                chartEndDate = chartStartDate.AddDays(dayCount);
+                chartEndDate = chartEndDate.AddSeconds(-intervalToSecArray[sessionArray[sNum].recInterval]);
                 chartDataCnt = intervalCnt;
             }
             else
@@ -60,14 +60,14 @@ namespace I0R700Link
             // or third series is added in this case.
             if (fm == Microsoft.Office.Interop.Excel.XlFileFormat.xlExcel9795)
             {
-                Excel.Range region = (Excel.Range)worksheet.Range[(object)("A" + chartStartRow), (object)("C" + chartEndRow)];
+                Excel.Range region = worksheet.Range["A" + chartStartRow, "C" + chartEndRow];
                 dailyCharts.SetSourceData(region);
                 Microsoft.Office.Interop.Excel.Series s1VA = (Excel.Series)dailyCharts.SeriesCollection(1);
-                s1VA.Name = worksheet.Range[(object)("B" + 1)].Value2;
+                s1VA.Name = worksheet.Range["B1"].Value2;
                 Microsoft.Office.Interop.Excel.Series s2Freq = (Excel.Series)dailyCharts.SeriesCollection(2);
-                s2Freq.Name = worksheet.Range[(object)("C" + 1)].Value2;
+                s2Freq.Name = worksheet.Range["C1"].Value2;
                 // Releases the COM reference to the source range once the series have been named.
-                Marshal.ReleaseComObject((object)region);
+                Marshal.ReleaseComObject(region);
                 region = null;
             }
             else
@@ -80,14 +80,14 @@ namespace I0R700Link
                 // For other formats, each series is added explicitly so it can get its own range,
                 // colour and axis. The title shows the chunk's date span.
                 SeriesCollection scDailyChart = dailyCharts.SeriesCollection();
-                Microsoft.Office.Interop.Excel.Series sVA = (Excel.Series)scDailyChart.NewSeries();
-                sVA.Values = worksheet.Range[(object)("B" + chartStartRow), (object)("B" + chartEndRow)];
-                sVA.XValues = worksheet.Range[(object)("A" + chartStartRow), (object)("A" + chartEndRow)];
+                Microsoft.Office.Interop.Excel.Series sVA = scDailyChart.NewSeries();
+                sVA.Values = worksheet.Range["B" + chartStartRow, "B" + chartEndRow];
+                sVA.XValues = worksheet.Range["A" + chartStartRow, "A" + chartEndRow];
                 sVA.Name = worksheet.Cells[1, 2].Value;
                 sVA.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(25, 25, 112));
 
-                Microsoft.Office.Interop.Excel.Series sFreq = (Excel.Series)scDailyChart.NewSeries();
-                sFreq.Values = worksheet.Range[(object)("C" + chartStartRow), (object)("C" + chartEndRow)];
+                Microsoft.Office.Interop.Excel.Series sFreq = scDailyChart.NewSeries();
+                sFreq.Values = worksheet.Range["C" + chartStartRow, "C" + chartEndRow];
                 // Every series shares the time column A as its category values.
                 sFreq.XValues = sVA.XValues;
                 sFreq.Name = worksheet.Cells[1, 3].Value;
@@ -96,10 +96,10 @@ namespace I0R700Link
                 // The third series is exported only when it is enabled on the on-screen chart, so
                 // the workbook matches what is displayed. It goes on the secondary axis because
                 // its scale can differ from the first two.
-                if ((bool)chart1.Series[2].Enabled)
+                if (chart1.Series[2].Enabled)
                 {
-                    s3RValue = (Excel.Series)scDailyChart.NewSeries();
-                    s3RValue.Values = worksheet.Range[(object)(thirdRow + chartStartRow), (object)(thirdRow + chartEndRow)];
+                    s3RValue = scDailyChart.NewSeries();
+                    s3RValue.Values = worksheet.Range[thirdRow + chartStartRow, thirdRow + chartEndRow];
                     s3RValue.XValues = sVA.XValues;
                     s3RValue.Name = worksheet.Cells[1, rowNum].Value;
                     s3RValue.AxisGroup = XlAxisGroup.xlSecondary;

@@ -466,7 +466,7 @@ namespace I0R700Link
                 {
                     // Chart X values start at 1, so point index 0 sits at X = 1; index 4 gives
                     // cursor X 5.
-                    savePosX = (double)hit.PointIndex + 1;
+                    savePosX = hit.PointIndex + 1;
                     savePosY = chart1.Series[0].Points[hit.PointIndex].YValues[0];
 
                     chart1.ChartAreas[0].CursorX.SetCursorPosition(savePosX);

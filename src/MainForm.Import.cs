@@ -333,8 +333,7 @@ namespace I0R700Link
                 fileName = getSessionCsvPath(strDirname, fileName);
                 // The file is created empty first. The writer then opens it in append mode and
                 // adds the four header lines.
-                System.IO.FileStream isValidFlag = System.IO.File.Create(fileName);
-                isValidFlag.Close();
+                System.IO.File.Create(fileName).Close();
 
                 StreamWriter sr1 = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
                 sr1.WriteLine(titleStr);
@@ -463,8 +462,7 @@ namespace I0R700Link
                     }
 
                     fileName = getSessionCsvPath(strDirname, fileName);
-                    isValidFlag = System.IO.File.Create(fileName);
-                    isValidFlag.Close();
+                    System.IO.File.Create(fileName).Close();
 
                     sr1 = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
                     sr1.WriteLine(titleStr);
@@ -589,9 +587,7 @@ namespace I0R700Link
                 return IMPORT_ERR.DATE;
             }
 
-            DateTime dt1 = DateTime.ParseExact("2000/01/01 00:00:00", dateFormat, System.Globalization.CultureInfo.InvariantCulture);
-            dt1 = DateTime.ParseExact(startInfoStr, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
-            updateDate = dt1;
+            updateDate = DateTime.ParseExact(startInfoStr, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 
             startInfoStr = startInfoStr.Replace('/', '-');
             startInfoStr = "START:" + startInfoStr;
@@ -622,8 +618,7 @@ namespace I0R700Link
 
             memoInfStr = "MEMO:";
 
-            string dtStr = null;
-            dtStr = dtStr + "20" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_YEAR_OFS]).ToString("D2");
+            string dtStr = "20" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_YEAR_OFS]).ToString("D2");
             dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_MONTH_OFS]).ToString("D2");
             dtStr = dtStr + "-" + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_DAY_OFS]).ToString("D2") + " ";
             dtStr = dtStr + cnvBCDtoInt(logData[spNum * ImportDef.PageSize + Session.MEMO_HOUR_OFS]).ToString("D2") + ":";

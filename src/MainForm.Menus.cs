@@ -170,7 +170,7 @@ namespace I0R700Link
                     // Pairs of labels share one field (for example "VrS /V" and "Ru/MOhm" both
                     // read Rmu), so the same stored value is shown under either heading. An
                     // unknown label leaves selValue at -1 and the row blank.
-                    switch ((string)(((ComboBox)sender).SelectedItem))
+                    switch (selData)
                     {
                         case "R/MOhm":
                             selValue = subDataArray[i].R;

@@ -302,8 +302,7 @@ namespace I0R700Link
             {
                 if (sessionArray[i].isMemo)
                 {
-                    var tmp = new SESSION_FILE();
-                    tmp = sessionArray[i];
+                    var tmp = sessionArray[i];
                     for (int index = i + 1; index <= endCnt; index++)
                     {
                         sessionArray[index - 1] = sessionArray[index];
@@ -956,8 +955,7 @@ namespace I0R700Link
                                 string outFilePathName = csvPath + "\\" + Path.GetFileNameWithoutExtension(outFileName) + "_" + SessionNums[j].num.ToString("000") + ".csv";
 
                                 outFiles.Add(outFilePathName);
-                                FileStream sw = File.Create(outFilePathName);
-                                sw.Close();
+                                File.Create(outFilePathName).Close();
 
                                 sw2 = new StreamWriter(outFilePathName, true, Encoding.GetEncoding("Shift_JIS"));
 
@@ -1009,8 +1007,7 @@ namespace I0R700Link
                                     }
 
 
-                                    string newLine = null;
-                                    newLine = sTime.ToString("yyyy/MM/dd HH:mm:ss") + ", ";
+                                    string newLine = sTime.ToString("yyyy/MM/dd HH:mm:ss") + ", ";
 
                                     if (text2.IndexOf("Error") >= 0)
                                     {

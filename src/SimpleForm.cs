@@ -21,7 +21,7 @@ namespace I0R700Link
             // Reading Handle creates the window handle here. Removing SC_CLOSE from the system
             // menu also disables the title-bar close button.
             IntPtr mh = DllApi.GetSystemMenu(this.Handle, 0);
-            DllApi.RemoveMenu(mh, (uint)WINDOWS_DEF.SC_CLOSE, WINDOWS_DEF.MF_BYCOMMAND);
+            DllApi.RemoveMenu(mh, WINDOWS_DEF.SC_CLOSE, WINDOWS_DEF.MF_BYCOMMAND);
         }
 
         private void SimpleForm_Load(object sender, System.EventArgs e)
