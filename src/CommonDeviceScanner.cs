@@ -21,7 +21,7 @@ namespace I0R700Link
         //  機能: デバイスシリアルのフォーマット
         //  注意: DLL連携
         //  備考:
-        private static byte[] bIsSerialUnicode = { SERIAL_NO_FORMAT.SERIAL_HEX_STRING, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+        private static byte[] serialFormats = { SERIAL_NO_FORMAT.SERIAL_HEX_STRING, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 
         /// <summary>
         /// デバイスの情報を取得する
@@ -32,7 +32,7 @@ namespace I0R700Link
         {
             // The three tables go to the native scanner side by side; a -1 VID/PID and a 0 format
             // fill the unused slots of the ten.
-            return this.detectDeviceCommon(ref device, vids, pids, bIsSerialUnicode);
+            return this.detectDeviceCommon(ref device, vids, pids, serialFormats);
         }
     }
 }

@@ -140,7 +140,7 @@ namespace I0R700Link
     //Excel形式で保存する場合の定義
     public class EXCEL_POS
     {
-        public const int VLAUE_ROW = 5;
+        public const int VALUE_ROW = 5;
         public const int ERR_COLUMN = 2;
         public const int ERR_TITLE_COLUMN = 14;
     }

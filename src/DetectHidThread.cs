@@ -39,7 +39,7 @@ namespace I0R700Link
             devScanner = factory.createDeviceScanner(scannerName);
             if (devScanner != null)
             {
-                devScanner.initilize();
+                devScanner.initialize();
             }
         }
 

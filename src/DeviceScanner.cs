@@ -32,7 +32,7 @@ namespace I0R700Link
         [DllImport("HidApi.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int openHidApi([MarshalAs(UnmanagedType.LPArray, SizeConst = 9)]int[] vid,
                                        [MarshalAs(UnmanagedType.LPArray, SizeConst = 9)]int[] pid,
-                                       [MarshalAs(UnmanagedType.LPArray, SizeConst = 9)]byte[] bIsSerialUnicode,
+                                       [MarshalAs(UnmanagedType.LPArray, SizeConst = 9)]byte[] serialFormats,
                                        out IntPtr lst_p);
                 
         /// <summary>
@@ -45,7 +45,7 @@ namespace I0R700Link
         /// <summary>
         /// 接続するデバイスの初期設定する
         /// </summary>
-        public void initilize()
+        public void initialize()
         {
             for (int i = 0; i < SYS_DEF.DEV_MAX; i++)
             {
@@ -57,18 +57,18 @@ namespace I0R700Link
         /// 関数：		detectDeviceCommon
         /// 機能：		検出用の共通処理関数
         /// 入力情報：	ref device：デバイス情報
-        ///				int[] venderId：VID
+        ///				int[] vendorId：VID
         ///				int[] productId：PID
-        ///				byte[] bIsSerialUnicode：フォーマット
+        ///				byte[] serialFormats：フォーマット
         /// 返答情報：	true(変化あり)、false(変化無し)
         /// </summary>
-        public bool detectDeviceCommon(ref DeviceInfo[] device, int[] venderId, int[] productId, byte[] bIsSerialUnicode)
+        public bool detectDeviceCommon(ref DeviceInfo[] device, int[] vendorId, int[] productId, byte[] serialFormats)
         {
             IntPtr lst_p;                               //HidApiで確保したバッファへのポインタ
             // The native call fills lst_p with count packed records; count is trusted as the
             // record count, and more than DEV_MAX records would overrun the fixed-size array
             // below.
-            int count = openHidApi(venderId, productId, bIsSerialUnicode, out lst_p);
+            int count = openHidApi(vendorId, productId, serialFormats, out lst_p);
 
             //
             // 構造体配列、構造体の初期化:構造体の宣言側には、配列数は記述不要
@@ -129,8 +129,8 @@ namespace I0R700Link
             for (int i = 0; i < SYS_DEF.DEV_MAX; i++)
             {
                 // Serial numbers, not handles, are the identity used for duplicate checks.
-                long checkHandle = detectedHidDeviceArray[i].serialNumber;
-                if (checkHandle > 0)
+                long checkSerial = detectedHidDeviceArray[i].serialNumber;
+                if (checkSerial > 0)
                 {
                     // 重複チェック
                     bool isSame = false;
@@ -138,7 +138,7 @@ namespace I0R700Link
                     {
                         // Since both names refer to one array, every positive serial finds itself
                         // here, so the append branch below is not reached.
-                        if (checkHandle == retDevInfo[j].serialNumber)
+                        if (checkSerial == retDevInfo[j].serialNumber)
                         {
                             isSame = true;
                             break;

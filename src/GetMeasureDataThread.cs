@@ -63,7 +63,7 @@ namespace I0R700Link
         /// <summary>
         /// デバイスのハンドルを渡して受信を開始する
         /// </summary>
-        public void stratMeasure(IntPtr handle)
+        public void startMeasure(IntPtr handle)
         {
             if (measGetter == null)
             {

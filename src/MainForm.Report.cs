@@ -252,8 +252,8 @@ namespace I0R700Link
                     Marshal.ReleaseComObject(tableRange);
 
                     // Data rows start below the file header
-                    startIndex += EXCEL_POS.VLAUE_ROW;
-                    endIndex += EXCEL_POS.VLAUE_ROW;
+                    startIndex += EXCEL_POS.VALUE_ROW;
+                    endIndex += EXCEL_POS.VALUE_ROW;
                     string startRow = startIndex.ToString();
                     string endRow = endIndex.ToString();
                     string thirdColumn = null;
@@ -305,7 +305,7 @@ namespace I0R700Link
                         }
                         // Point index 0 maps to sheet row 5 because the first four file lines are
                         // header, so point i sits on row i + 5.
-                        string maxRow = (maxIndex + EXCEL_POS.VLAUE_ROW).ToString();
+                        string maxRow = (maxIndex + EXCEL_POS.VALUE_ROW).ToString();
 
                         Excel.Range maxRange = reportSheet.Range["B38", "D38"];
                         maxRange.Formula = dataSheet.Range["A" + maxRow, "C" + maxRow].Formula;

@@ -818,17 +818,17 @@ namespace I0R700Link
         }
 
         /// <summary>
-        /// When exceptSessinLabel is true, the session and folder labels and pathName are kept, and
+        /// When exceptSessionLabel is true, the session and folder labels and pathName are kept, and
         /// only the max/min text and icons are hidden.
         /// </summary>
-        private void clearDispGraphText(bool exceptSessinLabel)
+        private void clearDispGraphText(bool exceptSessionLabel)
         {
             // 最大最小位置マーク・データ
             labelMaxValue.Text = null;
             labelMinValue.Text = null;
 
             // セッションフォルダ
-            if (!exceptSessinLabel)
+            if (!exceptSessionLabel)
             {
                 labelSection.Text = null;
                 FolderName.Text = null;
@@ -841,7 +841,7 @@ namespace I0R700Link
         }
 
         // 設定情報を表示
-        private void clearDispValue(bool exceptSessinLabel)
+        private void clearDispValue(bool exceptSessionLabel)
         {
             labelSelNum.Text = null;
             labelInterval.Text = null;
@@ -855,7 +855,7 @@ namespace I0R700Link
 
             clearSelectDataDisp();
 
-            clearDispGraphText(exceptSessinLabel);
+            clearDispGraphText(exceptSessionLabel);
         }
 
         // for tab stop in chart

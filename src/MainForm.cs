@@ -448,18 +448,18 @@ namespace I0R700Link
                 // A serial number of zero or below marks an empty slot and is skipped.
                 if (deviceArray[i].serialNumber > 0)
                 {
-                    bool bIsEnableDeivace = false;
+                    bool bIsEnableDevice = false;
                     // The inner loop never uses j, so it gives the same answer as a single
                     // comparison with the serial number of the device the screen is using.
                     for (int j = 0; j < SYS_DEF.DEV_MAX; j++)
                     {
                         if (deviceArray[i].serialNumber == DeviceInfoMng.Instance.UiDevInfo.serialNumber)
                         {
-                            bIsEnableDeivace = true;
+                            bIsEnableDevice = true;
                             break;
                         }
                     }
-                    if (bIsEnableDeivace == false)
+                    if (bIsEnableDevice == false)
                     {
                         // When a connected device is not the one in use, the screen switches to
                         // entry 0 of the array, not to entry i that failed the check; the getter
@@ -474,7 +474,7 @@ namespace I0R700Link
                         // they come back null for any model other than the one listed.
                         getMeasThread.setMeasGetter(factory, getter, 0);
 
-                        getMeasThread.stratMeasure(hHidDev);
+                        getMeasThread.startMeasure(hHidDev);
 
                         MeasureState.Instance.State = 1;
                         enableDevice(true);

@@ -90,9 +90,9 @@ namespace I0R700Link
                 // The warning appears only above 10 graphs, so exactly 10 shows none. The icon is
                 // drawn into a bitmap sized to the picture box.
                 Bitmap bitmap   = new Bitmap(pictureBoxDaily.Width, pictureBoxDaily.Height);
-                Graphics gica   = Graphics.FromImage(bitmap);
-                gica.DrawIcon(SystemIcons.Warning, 0, 0);
-                gica.Dispose();
+                Graphics graphics   = Graphics.FromImage(bitmap);
+                graphics.DrawIcon(SystemIcons.Warning, 0, 0);
+                graphics.Dispose();
 
                 pictureBoxDaily.Image    = bitmap;
 
@@ -110,9 +110,9 @@ namespace I0R700Link
             if (weeklyGraphCnt > 10)
             {
                 Bitmap bitmap  = new Bitmap(pictureBoxWeekly.Width, pictureBoxWeekly.Height);
-                Graphics gica  = Graphics.FromImage(bitmap);
-                gica.DrawIcon(SystemIcons.Warning, 0, 0);
-                gica.Dispose();
+                Graphics graphics  = Graphics.FromImage(bitmap);
+                graphics.DrawIcon(SystemIcons.Warning, 0, 0);
+                graphics.Dispose();
 
                 pictureBoxWeekly.Image   = bitmap;
                 labelTooMuch2.Text       = ResourceMng.Instance.resMgr.GetString("TooMuchTime");

@@ -227,7 +227,7 @@ namespace I0R700Link.Tests
             thread.GetType().GetProperty("DevNum").SetValue(thread, 3);
             var getter = new ScriptedGetter { DevNum = 5 };
             R.Set(thread, "measGetter", getter);
-            R.Call(thread, "stratMeasure", new IntPtr(42));
+            R.Call(thread, "startMeasure", new IntPtr(42));
             R.Call(thread, "start");
             Assert.True(Until(() => errors.Count >= 2, 5000));
             Assert.Equal(new IntPtr(42), getter.Handle);
