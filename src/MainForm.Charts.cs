@@ -49,113 +49,113 @@ namespace I0R700Link
         /// Builds one line chart for the rows chartStartRow to chartEndRow. Row 1 of the worksheet
         /// holds the column headers that are used as series names.
         /// </summary>
-        private void drawChart(Worksheet worksheet, Microsoft.Office.Interop.Excel.Chart dailyCharts, DateTime chartStartDate, DateTime chartEndDate, int chartStartRow, int chartEndRow, string thirdRow, int rowNum, XlFileFormat fm)
+        private void drawChart(Worksheet worksheet, Microsoft.Office.Interop.Excel.Chart chart, DateTime chartStartDate, DateTime chartEndDate, int chartStartRow, int chartEndRow, string thirdColumn, int thirdIndex, XlFileFormat fileFormat)
         {
-            dailyCharts.HasLegend = false;
-            dailyCharts.ChartType = Microsoft.Office.Interop.Excel.XlChartType.xlLine;
-            ((Excel.Axis)dailyCharts.Axes(XlAxisType.xlCategory, XlAxisGroup.xlPrimary)).CategoryType = XlCategoryType.xlCategoryScale;
+            chart.HasLegend = false;
+            chart.ChartType = Microsoft.Office.Interop.Excel.XlChartType.xlLine;
+            ((Excel.Axis)chart.Axes(XlAxisType.xlCategory, XlAxisGroup.xlPrimary)).CategoryType = XlCategoryType.xlCategoryScale;
 
             // For the Excel 97-2003 format, the chart takes columns A to C as a single source
             // block. Column A supplies the categories, and B and C become series 1 and 2. No title
             // or third series is added in this case.
-            if (fm == Microsoft.Office.Interop.Excel.XlFileFormat.xlExcel9795)
+            if (fileFormat == Microsoft.Office.Interop.Excel.XlFileFormat.xlExcel9795)
             {
                 Excel.Range region = worksheet.Range["A" + chartStartRow, "C" + chartEndRow];
-                dailyCharts.SetSourceData(region);
-                Microsoft.Office.Interop.Excel.Series s1VA = (Excel.Series)dailyCharts.SeriesCollection(1);
-                s1VA.Name = worksheet.Range["B1"].Value2;
-                Microsoft.Office.Interop.Excel.Series s2Freq = (Excel.Series)dailyCharts.SeriesCollection(2);
-                s2Freq.Name = worksheet.Range["C1"].Value2;
+                chart.SetSourceData(region);
+                Microsoft.Office.Interop.Excel.Series s1Ior = (Excel.Series)chart.SeriesCollection(1);
+                s1Ior.Name = worksheet.Range["B1"].Value2;
+                Microsoft.Office.Interop.Excel.Series s2Io = (Excel.Series)chart.SeriesCollection(2);
+                s2Io.Name = worksheet.Range["C1"].Value2;
                 // Releases the COM reference to the source range once the series have been named.
                 Marshal.ReleaseComObject(region);
                 region = null;
             }
             else
             {
-                dailyCharts.HasTitle = true;
-                dailyCharts.ChartTitle.Font.Size = 14;
-                dailyCharts.ChartTitle.Font.Bold = true;
+                chart.HasTitle = true;
+                chart.ChartTitle.Font.Size = 14;
+                chart.ChartTitle.Font.Bold = true;
                 string timeString = chartStartDate.ToString("yy/MM/dd HH:mm") + " - " + chartEndDate.ToString("yy/MM/dd HH:mm");
-                dailyCharts.ChartTitle.Text = timeString;
+                chart.ChartTitle.Text = timeString;
                 // For other formats, each series is added explicitly so it can get its own range,
                 // colour and axis. The title shows the chunk's date span.
-                SeriesCollection scDailyChart = dailyCharts.SeriesCollection();
-                Microsoft.Office.Interop.Excel.Series sVA = scDailyChart.NewSeries();
-                sVA.Values = worksheet.Range["B" + chartStartRow, "B" + chartEndRow];
-                sVA.XValues = worksheet.Range["A" + chartStartRow, "A" + chartEndRow];
-                sVA.Name = worksheet.Cells[1, 2].Value;
-                sVA.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(25, 25, 112));
+                SeriesCollection seriesCollection = chart.SeriesCollection();
+                Microsoft.Office.Interop.Excel.Series sIor = seriesCollection.NewSeries();
+                sIor.Values = worksheet.Range["B" + chartStartRow, "B" + chartEndRow];
+                sIor.XValues = worksheet.Range["A" + chartStartRow, "A" + chartEndRow];
+                sIor.Name = worksheet.Cells[1, 2].Value;
+                sIor.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(25, 25, 112));
 
-                Microsoft.Office.Interop.Excel.Series sFreq = scDailyChart.NewSeries();
-                sFreq.Values = worksheet.Range["C" + chartStartRow, "C" + chartEndRow];
+                Microsoft.Office.Interop.Excel.Series sIo = seriesCollection.NewSeries();
+                sIo.Values = worksheet.Range["C" + chartStartRow, "C" + chartEndRow];
                 // Every series shares the time column A as its category values.
-                sFreq.XValues = sVA.XValues;
-                sFreq.Name = worksheet.Cells[1, 3].Value;
-                sFreq.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(255, 0, 0));
-                Microsoft.Office.Interop.Excel.Series s3RValue;
+                sIo.XValues = sIor.XValues;
+                sIo.Name = worksheet.Cells[1, 3].Value;
+                sIo.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(255, 0, 0));
+                Microsoft.Office.Interop.Excel.Series s3rdValue;
                 // The third series is exported only when it is enabled on the on-screen chart, so
                 // the workbook matches what is displayed. It goes on the secondary axis because
                 // its scale can differ from the first two.
                 if (chart1.Series[2].Enabled)
                 {
-                    s3RValue = scDailyChart.NewSeries();
-                    s3RValue.Values = worksheet.Range[thirdRow + chartStartRow, thirdRow + chartEndRow];
-                    s3RValue.XValues = sVA.XValues;
-                    s3RValue.Name = worksheet.Cells[1, rowNum].Value;
-                    s3RValue.AxisGroup = XlAxisGroup.xlSecondary;
-                    s3RValue.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(0, 100, 0));
+                    s3rdValue = seriesCollection.NewSeries();
+                    s3rdValue.Values = worksheet.Range[thirdColumn + chartStartRow, thirdColumn + chartEndRow];
+                    s3rdValue.XValues = sIor.XValues;
+                    s3rdValue.Name = worksheet.Cells[1, thirdIndex].Value;
+                    s3rdValue.AxisGroup = XlAxisGroup.xlSecondary;
+                    s3rdValue.Format.Line.ForeColor.RGB = ColorTranslator.ToOle(Color.FromArgb(0, 100, 0));
                 }
             }
         }
         /// <summary>
         /// Maps the header of grid column 4 to that quantity's worksheet column letter and its
-        /// 1-based column number. An unknown header leaves thirdRow null and rowNum 0.
+        /// 1-based column number. An unknown header leaves thirdColumn null and thirdIndex 0.
         /// </summary>
-        private void get3rdValuePos(out string thirdRow, out int rowNum)
+        private void get3rdValuePos(out string thirdColumn, out int thirdIndex)
         {
-            thirdRow = null;
-            rowNum = 0;
+            thirdColumn = null;
+            thirdIndex = 0;
             switch (dataGridDataList.Columns[4].HeaderText)
             {
                 case "Va":
-                    thirdRow = "D";
-                    rowNum = 4;
+                    thirdColumn = "D";
+                    thirdIndex = 4;
                     break;
                 case "R/MOhm":
-                    thirdRow = "E";
-                    rowNum = 5;
+                    thirdColumn = "E";
+                    thirdIndex = 5;
                     break;
                 case "Ru/MOhm":
-                    thirdRow = "F";
-                    rowNum = 6;
+                    thirdColumn = "F";
+                    thirdIndex = 6;
                     break;
                 case "Rv/MOhm":
-                    thirdRow = "G";
-                    rowNum = 7;
+                    thirdColumn = "G";
+                    thirdIndex = 7;
                     break;
                 case "Rw/MOhm":
-                    thirdRow = "H";
-                    rowNum = 8;
+                    thirdColumn = "H";
+                    thirdIndex = 8;
                     break;
                 case "Vr/V":
-                    thirdRow = "I";
-                    rowNum = 9;
+                    thirdColumn = "I";
+                    thirdIndex = 9;
                     break;
                 case "Vs/V":
-                    thirdRow = "J";
-                    rowNum = 10;
+                    thirdColumn = "J";
+                    thirdIndex = 10;
                     break;
                 case "Vt/V":
-                    thirdRow = "K";
-                    rowNum = 11;
+                    thirdColumn = "K";
+                    thirdIndex = 11;
                     break;
                 case "Theta":
-                    thirdRow = "L";
-                    rowNum = 12;
+                    thirdColumn = "L";
+                    thirdIndex = 12;
                     break;
                 case "Freq/Hz":
-                    thirdRow = "M";
-                    rowNum = 13;
+                    thirdColumn = "M";
+                    thirdIndex = 13;
                     break;
             }
         }

@@ -335,11 +335,11 @@ namespace I0R700Link
                 // adds the four header lines.
                 System.IO.File.Create(fileName).Close();
 
-                StreamWriter sr1 = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
-                sr1.WriteLine(titleStr);
-                sr1.WriteLine(memoInfStr);
-                sr1.WriteLine(memoValStr);
-                sr1.WriteLine(startInfoStr);
+                StreamWriter csvWriter = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
+                csvWriter.WriteLine(titleStr);
+                csvWriter.WriteLine(memoInfStr);
+                csvWriter.WriteLine(memoValStr);
+                csvWriter.WriteLine(startInfoStr);
 
                 int endSearchNo = 0;
                 for (spNum = searchNo; spNum < Session.LAST_PAGE; spNum++)
@@ -365,7 +365,7 @@ namespace I0R700Link
 
                         setMeasStr(ref lineInfo, ref measData, measCmd);
                         lineInfo = updateDate.ToString("yyyy/MM/dd HH:mm:ss") + ", " + lineInfo;
-                        sr1.WriteLine(lineInfo);
+                        csvWriter.WriteLine(lineInfo);
                         // Each record is stamped by adding the session's interval step to the
                         // start time. interval is 1 to 7 (setHeaderStr returns 1 when it is 0),
                         // and it indexes intervalArray after subtracting 1.
@@ -400,7 +400,7 @@ namespace I0R700Link
                             }
                             setMeasStr(ref lineInfo, ref measData, measCmd);
                             lineInfo = updateDate.ToString("yyyy/MM/dd HH:mm:ss") + ", " + lineInfo;
-                            sr1.WriteLine(lineInfo);
+                            csvWriter.WriteLine(lineInfo);
                             updateDate = updateDate.AddSeconds(intervalArray[interval - 1]);
                         }
 
@@ -409,7 +409,7 @@ namespace I0R700Link
                         progressUpdate(cntProgress);
                     }
                 }
-                sr1.Close();
+                csvWriter.Close();
 
                 // Later sessions start right after the last block of the first session. When the
                 // first session wrapped, the scan stops at searchNo; otherwise it stops at the
@@ -464,11 +464,11 @@ namespace I0R700Link
                     fileName = getSessionCsvPath(strDirname, fileName);
                     System.IO.File.Create(fileName).Close();
 
-                    sr1 = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
-                    sr1.WriteLine(titleStr);
-                    sr1.WriteLine(memoInfStr);
-                    sr1.WriteLine(memoValStr);
-                    sr1.WriteLine(startInfoStr);
+                    csvWriter = new StreamWriter(fileName, true, Encoding.GetEncoding("us-ascii"));
+                    csvWriter.WriteLine(titleStr);
+                    csvWriter.WriteLine(memoInfStr);
+                    csvWriter.WriteLine(memoValStr);
+                    csvWriter.WriteLine(startInfoStr);
 
                     while (spNum < endSr)
                     {
@@ -488,7 +488,7 @@ namespace I0R700Link
                             }
                             setMeasStr(ref lineInfo, ref measData, measCmd);
                             lineInfo = updateDate.ToString("yyyy/MM/dd HH:mm:ss") + ", " + lineInfo;
-                            sr1.WriteLine(lineInfo);
+                            csvWriter.WriteLine(lineInfo);
                             updateDate = updateDate.AddSeconds(intervalArray[interval - 1]);
                         }
 
@@ -497,11 +497,11 @@ namespace I0R700Link
 
                     if (spNum >= endSr)
                     {
-                        sr1.Close();
+                        csvWriter.Close();
                     }
                     else if (preSessionNo != logData[spNum * ImportDef.PageSize + Session.NUM_OFS])
                     {
-                        sr1.Close();
+                        csvWriter.Close();
                     }
 
                     cntProgress += ImportDef.PageSize;
@@ -723,11 +723,11 @@ namespace I0R700Link
             {
                 // The code at byte 30 is read as 1 to 4 into this table. Index 0 and any other
                 // code add nothing.
-                string[] header = { "0", "50", "60", "150", "180" };
+                string[] freqText = { "0", "50", "60", "150", "180" };
                 byte val1 = logData[spNum * ImportDef.PageSize + Session.MEMO_FREQ_OFS];
                 if (val1 >= MeasValue.Freq50Hz && val1 <= MeasValue.Freq180Hz)
                 {
-                    memoValStr = memoValStr + header[val1];
+                    memoValStr = memoValStr + freqText[val1];
                 }
                 else
                 {
@@ -1008,8 +1008,8 @@ namespace I0R700Link
                 // return null.
                 if (point <= 2)
                 {
-                    string[] pHeader = { "####0", "###0.0", "##0.00" };
-                    ret = ret + tmpValue.ToString(pHeader[point]);
+                    string[] formats = { "####0", "###0.0", "##0.00" };
+                    ret = ret + tmpValue.ToString(formats[point]);
                 }
                 else
                 {

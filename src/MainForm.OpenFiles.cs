@@ -53,17 +53,15 @@ namespace I0R700Link
                         var sr2 = new StreamReader(sr, Encoding.GetEncoding("Shift_JIS"));
                         sr2.ReadLine();
 
-                        string var = null;
-                        var = sr2.ReadLine();
+                        string line = sr2.ReadLine();
 
-                        string var2 = null;
-                        var2 = sr2.ReadLine();
+                        string memoValueLine = sr2.ReadLine();
 
-                        bool bIsMemo = (var.IndexOf("MEMO:") == 0) ? true : false;
+                        bool bIsMemo = (line.IndexOf("MEMO:") == 0) ? true : false;
                         if (bIsMemo)
                         {
-                            string[] memo = var.Split(',');
-                            string[] memo2 = var2.Split(',');
+                            string[] memo = line.Split(',');
+                            string[] memo2 = memoValueLine.Split(',');
 
                             if (memo2.Length > MEMO_INF.COMMA_CNT)
                             {
@@ -139,8 +137,8 @@ namespace I0R700Link
                                     {
                                         sessionArray[i].sessionNum = workInt;
                                     }
-                                    var = sr2.ReadLine();
-                                    string[] memo3 = var.Split(',');
+                                    line = sr2.ReadLine();
+                                    string[] memo3 = line.Split(',');
                                     if ((memo3.Length > Session.CT_COLUMN) && (memo3[0].IndexOf("START:") == 0))
                                     {
                                         sessionWork = memo3[Session.ENDLESS_COLUMN].Replace("Endless:", "");
@@ -840,16 +838,16 @@ namespace I0R700Link
                                     if (bIsDirectSD[i] == false)
                                     {
                                         string[] txts = text.Split(',');
-                                        string sessOne = txts[1].Replace("Session:", "");
-                                        int sessZero;
-                                        if (Int32.TryParse(sessOne, out sessZero))
+                                        string sessionText = txts[1].Replace("Session:", "");
+                                        int sessionNumber;
+                                        if (Int32.TryParse(sessionText, out sessionNumber))
                                         {
                                             bool bMatch = false;
                                             if (SessionNums.Count > 0)
                                             {
                                                 for (int j = 0; j < SessionNums.Count; j++)
                                                 {
-                                                    if (SessionNums[j].num == sessZero)
+                                                    if (SessionNums[j].num == sessionNumber)
                                                     {
                                                         SessionNums[j].count++;
                                                         SessionNums[j].lineCount = lineCnt;
@@ -866,7 +864,7 @@ namespace I0R700Link
                                             if (bMatch == false)
                                             {
                                                 FILE_SESSION_INF work = new FILE_SESSION_INF();
-                                                work.num = sessZero;
+                                                work.num = sessionNumber;
                                                 work.count = 1;
                                                 work.lineCount = lineCnt;
                                                 work.startLine = lineCnt - 1;
@@ -982,9 +980,9 @@ namespace I0R700Link
                                 origTime = txts[0].Replace("START:", "");
                                 origTime = origTime.Replace('-', '/');
                                 sw2.WriteLine(text2);
-                                string pType = txts[1].Replace("Interval:", "");
-                                int type = int.Parse(pType);
-                                if (type == 0)
+                                string intervalText = txts[1].Replace("Interval:", "");
+                                int interval = int.Parse(intervalText);
+                                if (interval == 0)
                                 {
                                     throw new ArgumentOutOfRangeException(ResourceMng.Instance.resMgr.GetString("IntervalIsZero"));
                                 }
@@ -1017,7 +1015,7 @@ namespace I0R700Link
 
                                     newLine = newLine + text2;
                                     sw2.WriteLine(newLine);
-                                    sTime = sTime.AddSeconds(intervalArray[type - 1]);  //2018.07.04 SD Eラインの修正
+                                    sTime = sTime.AddSeconds(intervalArray[interval - 1]);  //2018.07.04 SD Eラインの修正
                                 }
                                 sw2.Close();
 
